@@ -1,0 +1,7 @@
+/// <summary>
+/// Sound effects that AudioManager.PlayEffects plays.
+/// </summary>
+public enum Effects
+{
+    COIN_ANIMATION
+}

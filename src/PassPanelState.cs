@@ -1,0 +1,7 @@
+/// <summary>
+/// Why the password dialog is open.
+/// </summary>
+public enum PassPanelState
+{
+    EXPIRED_PASS
+}
