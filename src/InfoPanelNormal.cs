@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using Object = System.Object;
 using ABC1;
 using Aptitude;
+using PayslipSlot = GameUtil.PayslipSlot;
 
 public class InfoPanelNormal : MonoBehaviour
 {
