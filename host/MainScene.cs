@@ -63,6 +63,7 @@ public static class MainScene
         lobby.gameButtonPrefab = MakeButton("GameButton", null, null).gameObject;
         MakeText("Text", lobby.gameButtonPrefab);
         lobby.gameButtonPrefab.SetActive(false);
+        MakeButton("Exit", ui.lobby, gameManager.Exit);
 
         ui.frontPanel = Make("FrontPanel", canvas);
 

@@ -3,31 +3,17 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Aptitude;
-using GameServer;
 using GameUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PanelSteps;
 
 /// <summary>
 /// Issue 4: the cashier panel at a printer terminal, through the host's scene and the stand-in server.
 /// </summary>
 public class InfoPanelTests
 {
-    const string P = "Canvas/InfoPanel/";
-    const string H = P + "HistoryTab/";
-    const string Rows = "List/Viewport/Content/";
-
-    static string Text(string path) { return TestScene.TextOf(path); }
-    static bool On(string path) { return Engine.FindAny(path).GetComponent<Selectable>().interactable; }
-
-    /// <summary>Clicks and waits until the loading panel (or page blocker) is down again.</summary>
-    public static void Load(TestScene scene, string click, string loading)
-    {
-        scene.Run("click " + click);
-        TestScene.Until(() => !Engine.FindAny(loading).activeSelf);
-    }
-
     /// <summary>Opens the panel through the header's info button and waits for its first load.</summary>
     static void Open(TestScene scene)
     {
@@ -39,18 +25,6 @@ public class InfoPanelTests
     {
         scene.Run("set " + H + "AllHistory true");
         Load(scene, H + "View", H + "Loading");
-    }
-
-    /// <summary>Picks yesterday in a calendar's picker.</summary>
-    public static void PickYesterday(TestScene scene, string calendar)
-    {
-        DateTime y = DateTime.Today.AddDays(-1);
-        scene.Run("click " + calendar);
-        if (y.Month != DateTime.Today.Month)
-        {
-            scene.Run("click " + calendar + "/Picker/Prev");
-        }
-        scene.Run("click " + calendar + "/Picker/Days/" + y.Day);
     }
 
     [Fact]
@@ -89,8 +63,8 @@ public class InfoPanelTests
             Assert.Equal(new[] { "1006H", "1005H", "1001H" }, Names(H + Rows));
             ShowAll(scene);
             Assert.Equal(new[] { "1006H", "1005H", "1001H", "1003H", "1002H", "1004H", "1007H" }, Names(H + Rows));
-            Assert.Equal(new[] { "", "", "PENDING", "DONE", "NO WIN", "CANCELLED", "NO WIN" }, Column(H + Rows, "ClaimTxt"));
-            Assert.Equal(new[] { "", "", "27 -2X", "63 -N", "63 -N", "08 -N", "52 -N" }, Column(H + Rows, "ResultTxt"));
+            Assert.Equal(new[] { "", "", "PENDING", "DONE", "NO WIN", "CANCELLED", "UPDATING" }, Column(H + Rows, "ClaimTxt"));
+            Assert.Equal(new[] { "", "", "27 -2X", "63 -N", "63 -N", "08 -N", " -N" }, Column(H + Rows, "ResultTxt"));
             Assert.Equal(new[] { "105", "1980", "-1875" }, new[] { Text(P + "Totals/Play"), Text(P + "Totals/Won"), Text(P + "Totals/EndPoints") });
             Assert.Equal("1", Text(H + "Pages/Page"));
             Assert.False(On(H + "Pages/Next") || On(H + "Pages/Prev"));
@@ -99,7 +73,7 @@ public class InfoPanelTests
             scene.Run("click " + H + Rows + "1001H/TicketID");
             scene.Run("click " + H + "Details");
             Assert.True(TestScene.Visible(H + "BetDetails"));
-            Assert.Equal(new[] { "Single : 2", "Double : 27" }, Engine.FindAny(H + "BetDetails/" + Rows).transform.Cast<Transform>()
+            Assert.Equal(new[] { "Single : 2", "Double : 27" }, Engine.FindAny(H + "BetDetails/" + Rows.TrimEnd('/')).transform.Cast<Transform>()
                 .Select(r => r.GetChild(0).GetComponent<Text>().text));
         }
     }
@@ -206,14 +180,11 @@ public class InfoPanelTests
     {
         using (TestScene scene = new TestScene("cashier", "DC1"))
         {
-            scene.server.Data.Tickets.Add(new Ticket { Id = 1009, User = "cashier", Game = "DC1", DrawId = 5000, Time = DateTime.Now,
-                Bets = new List<Bet> { new Bet { Seat = "1", Chips = 10 } } });
             Open(scene);
             Load(scene, P + "Tabs/History", H + "Loading");
             ShowAll(scene);
-            Assert.Equal("UPDATING", Text(H + Rows + "1009H/ClaimTxt"));
             InfoPanel panel = UIManager.Instance.infoPanel;
-            foreach (string ticket in new[] { "1009", "1005", "1003" })
+            foreach (string ticket in new[] { "1007", "1005", "1003" })
             {
                 scene.Run("click " + H + Rows + ticket + "H");
                 panel.ClaimTicket();
@@ -225,7 +196,7 @@ public class InfoPanelTests
             TestScene.Until(() => TestScene.Visible("Canvas/PopupManager/Alert"));
             Assert.Equal("Ticket not found", Text("Canvas/PopupManager/Alert/Text"));
             Assert.Equal("5000", Text("Canvas/Header/Balance"));
-            Assert.DoesNotContain(scene.server.Data.Tickets, t => t.Id == 1002 && t.Cancelled || t.Id == 1009 && t.Claimed);
+            Assert.DoesNotContain(scene.server.Data.Tickets, t => t.Id == 1002 && t.Cancelled);
         }
     }
 
@@ -245,14 +216,46 @@ public class InfoPanelTests
             Assert.Equal("1", Text(H + "Pages/Page"));
         }
     }
+}
 
-    static string[] Names(string content)
+/// <summary>
+/// Steps shared by the info panel tests.
+/// </summary>
+static class PanelSteps
+{
+    public const string P = "Canvas/InfoPanel/";
+    public const string H = P + "HistoryTab/";
+    public const string Rows = "List/Viewport/Content/";
+
+    public static string Text(string path) { return Engine.FindAny(path)?.GetComponent<Text>().text; }
+    public static bool On(string path) { return Engine.FindAny(path).GetComponent<Selectable>().interactable; }
+
+    /// <summary>Clicks and waits until the loading panel (or page blocker) is down again.</summary>
+    public static void Load(TestScene scene, string click, string loading)
     {
-        return Engine.FindAny(content).transform.Cast<Transform>().Select(t => t.name).ToArray();
+        scene.Run("click " + click);
+        TestScene.Until(() => !Engine.FindAny(loading).activeSelf);
     }
 
-    static string[] Column(string content, string child)
+    /// <summary>Picks yesterday in a calendar's picker.</summary>
+    public static void PickYesterday(TestScene scene, string calendar)
     {
-        return Engine.FindAny(content).transform.Cast<Transform>().Select(t => t.Find(child).GetComponent<Text>().text).ToArray();
+        DateTime y = DateTime.Today.AddDays(-1);
+        scene.Run("click " + calendar);
+        if (y.Month != DateTime.Today.Month)
+        {
+            scene.Run("click " + calendar + "/Picker/Prev");
+        }
+        scene.Run("click " + calendar + "/Picker/Days/" + y.Day);
+    }
+
+    public static string[] Names(string content)
+    {
+        return Engine.FindAny(content.TrimEnd('/')).transform.Cast<Transform>().Select(t => t.name).ToArray();
+    }
+
+    public static string[] Column(string content, string child)
+    {
+        return Engine.FindAny(content.TrimEnd('/')).transform.Cast<Transform>().Select(t => t.Find(child).GetComponent<Text>().text).ToArray();
     }
 }

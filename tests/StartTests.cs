@@ -51,8 +51,7 @@ public class StartTests
             Assert.Contains("LongTimer [x]", scene.Run("show Canvas/SettingsPanel"));
             Assert.True(UIManager.Instance.Print);
 
-            scene.Run("click Canvas/Header/Exit");
-            scene.Run("click Canvas/AlertBox/Yes");
+            scene.Run("click Canvas/Lobby/Exit");
             TestScene.Until(() => TestScene.Visible("Canvas/Login"));
             scene.Run("click Canvas/Login/Exit");
             Engine.Reset();
@@ -73,7 +72,7 @@ public class StartTests
             TestScene.Until(() => TestScene.Visible("Canvas/Lobby"));
             Assert.Equal("player", TestScene.TextOf("Canvas/Login/Name"));
             Assert.False(UIManager.Instance.Print);
-            scene.Run("click Canvas/Header/Exit");
+            scene.Run("click Canvas/Lobby/Exit");
             Engine.Reset();
             scene.Start();
             Assert.Contains("Name [input]: player", scene.Run("show Canvas/Login/Name"));
@@ -161,7 +160,7 @@ public class StartTests
             scene.server.Stop();
             TestScene.Until(() => TestScene.Visible("Canvas/RetryConPanel"));
             Assert.True(TestScene.Visible("Canvas/Login"));
-            Assert.Null(Engine.FindAny("/TC1"));
+            Assert.False(TestScene.Visible("Canvas/Header"));
         }
     }
 }

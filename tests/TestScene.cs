@@ -18,6 +18,7 @@ public class TestScene : IDisposable
 
     public TestScene(string user = null, string room = null)
     {
+        System.Threading.ThreadPool.SetMinThreads(32, 32);
         Engine.Reset();
         File.Delete(prefsFile);
         PlayerPrefs.path = prefsFile;
@@ -38,6 +39,7 @@ public class TestScene : IDisposable
         {
             Run("click Canvas/Lobby/Games/" + room);
             Until(() => GameController.Instance.spinID != null && GameController.Instance.spinID != string.Empty);
+            Engine.RunFor(0.1f);
         }
     }
 
@@ -47,7 +49,7 @@ public class TestScene : IDisposable
     public void Start()
     {
         MainScene.Build();
-        Until(() => UIManager.Instance.login.GetComponent<Aptitude.LoginController>().loginButton.interactable);
+        Until(() => SFSConnect.IsConnected && UIManager.Instance.login.GetComponent<Aptitude.LoginController>().loginButton.interactable);
     }
 
     public void LogIn(string user, string password)
@@ -70,7 +72,8 @@ public class TestScene : IDisposable
 
     public static string TextOf(string path)
     {
-        return Engine.FindAny(path).GetComponent<UnityEngine.UI.Text>().text;
+        GameObject go = Engine.FindAny(path);
+        return go.GetComponent<UnityEngine.UI.InputField>() != null ? go.GetComponent<UnityEngine.UI.InputField>().text : go.GetComponent<UnityEngine.UI.Text>().text;
     }
 
     public static void Until(Func<bool> condition, float seconds = 5)
