@@ -14,12 +14,7 @@ public static class InfoPanelScene
     {
         Transform root = UI<RectTransform>("InfoPanel", parent);
         InfoPanel p = root.gameObject.AddComponent<InfoPanel>();
-        Transform prefabs = Holder("InfoPanelPrefabs");
-        p.gameHistoryPrefab = HistoryRow(prefabs, true);
-        p.resultPrefab = ResultRow(prefabs);
-        p.summaryPrefab = SummaryRow(prefabs);
-        p.BetDetailsItem = BetRow(prefabs);
-        p.paySlipSlotPrefab = SlotRow(prefabs);
+        p.gameHistoryPrefab = Prefabs("InfoPanelPrefabs", true, out p.resultPrefab, out p.summaryPrefab, out p.BetDetailsItem, out p.paySlipSlotPrefab);
         Sprites(p.powerValSprites = UI<BonusSprites>("BonusSprites", root), out p.resultImages, out p.resultImagesFC, out p.resultImagesAB, out p.resultImagesRashi);
         p.TabPressedSprite = Blank("TabPressed");
         p.TabNormalSprite = Blank("TabNormal");
@@ -40,12 +35,8 @@ public static class InfoPanelScene
         p.endPTotalT = Txt("EndPoints", totals);
         p.commTotalTxt = Txt("Comm", totals);
 
-        p.rulesTab = Tab("RulesTab", root);
-        p.rulesImg = UI<Image>("Rules", p.rulesTab.transform);
-        p.payCheckTab = Tab("PaySlipTab", root);
-        p.singlePaySlipCont = List("Single", p.payCheckTab.transform);
-        p.doublePaySlipCont = List("Double", p.payCheckTab.transform);
-        p.triplePaySlipCont = List("Triple", p.payCheckTab.transform);
+        p.rulesImg = UI<Image>("Rules", (p.rulesTab = Tab("RulesTab", root)).transform);
+        PaySlipTab(p.payCheckTab = Tab("PaySlipTab", root), out p.singlePaySlipCont, out p.doublePaySlipCont, out p.triplePaySlipCont);
 
         Transform h = (p.historyTab = Tab("HistoryTab", root)).transform;
         p.gameHistory0 = Calendar("From", h);
@@ -81,21 +72,10 @@ public static class InfoPanelScene
         p.unclaimAllHistory = Tgl("AllHistory", u, null);
         p.betDetailsUNTab = BetDetails(u, out p.betDetailsUNConstant);
 
-        Transform r = (p.ResultTab = Tab("ResultTab", root)).transform;
-        p.resultCalendar = Calendar("Date", r);
-        p.resultViewButton = Btn("View", r);
-        p.resultCont = List("List", r);
-        p.resultLoadingPanel = Loading(r);
-        p.resultPageControl = Pages(r);
+        ResultTab(p.ResultTab = Tab("ResultTab", root), out p.resultCalendar, out p.resultViewButton, out p.resultCont, out p.resultLoadingPanel, out p.resultPageControl);
 
-        Transform s = (p.summaryTab = Tab("SummaryTab", root)).transform;
-        p.summaryCont = List("List", s);
-        p.summaryLoadingPanel = Loading(s);
-        p.summaryPageControl = Pages(s);
-        p.summPlayTotalT = Txt("Play", s);
-        p.summWonTotalT = Txt("Won", s);
-        p.summEndPTotalT = Txt("EndPoints", s);
-        p.summCommTotalTxt = Txt("Comm", s);
+        SummaryTab(p.summaryTab = Tab("SummaryTab", root), out p.summaryCont, out p.summaryLoadingPanel, out p.summaryPageControl,
+            out p.summPlayTotalT, out p.summWonTotalT, out p.summEndPTotalT, out p.summCommTotalTxt);
 
         p.reportTab = Tab("ReportTab", root);
         ReportTab(p.reportTab.AddComponent<Report>());
@@ -109,12 +89,7 @@ public static class InfoPanelScene
     {
         Transform root = UI<RectTransform>("InfoPanelNormal", parent);
         InfoPanelNormal p = root.gameObject.AddComponent<InfoPanelNormal>();
-        Transform prefabs = Holder("InfoPanelNormalPrefabs");
-        p.gameHistoryPrefab = HistoryRow(prefabs, false);
-        p.resultPrefab = ResultRow(prefabs);
-        p.summaryPrefab = SummaryRow(prefabs);
-        p.BetDetailsItem = BetRow(prefabs);
-        p.paySlipSlotPrefab = SlotRow(prefabs);
+        p.gameHistoryPrefab = Prefabs("InfoPanelNormalPrefabs", false, out p.resultPrefab, out p.summaryPrefab, out p.BetDetailsItem, out p.paySlipSlotPrefab);
         Sprites(p.powerValSprites = UI<BonusSprites>("BonusSprites", root), out p.resultImages, out p.resultImagesFC, out p.resultImagesAB, out p.resultImagesRashi);
         p.pressedSprite = Blank("TabPressed");
         p.normalSprite = Blank("TabNormal");
@@ -132,12 +107,8 @@ public static class InfoPanelScene
         p.reportBtn = Btn("Report", tabs);
         p.closeBtn = Btn("Close", root);
 
-        p.rulesTab = Tab("RulesTab", root);
-        p.rulesImg = UI<Image>("Rules", p.rulesTab.transform);
-        p.payCheckTab = Tab("PaySlipTab", root);
-        p.singlePaySlipCont = List("Single", p.payCheckTab.transform);
-        p.doublePaySlipCont = List("Double", p.payCheckTab.transform);
-        p.triplePaySlipCont = List("Triple", p.payCheckTab.transform);
+        p.rulesImg = UI<Image>("Rules", (p.rulesTab = Tab("RulesTab", root)).transform);
+        PaySlipTab(p.payCheckTab = Tab("PaySlipTab", root), out p.singlePaySlipCont, out p.doublePaySlipCont, out p.triplePaySlipCont);
 
         Transform h = (p.historyTab = Tab("HistoryTab", root)).transform;
         p.gameHistoryCont = List("List", h);
@@ -149,28 +120,29 @@ public static class InfoPanelScene
         p.endPTotalT = Txt("EndPoints", h);
         p.betDetailsTab = BetDetails(h, out p.betDetailsConstant);
 
-        Transform r = (p.resultTab = Tab("ResultTab", root)).transform;
-        p.resultCalendar = Calendar("Date", r);
-        p.resultViewBtn = Btn("View", r);
-        p.resultCont = List("List", r);
-        p.resultLoadingPanel = Loading(r);
-        p.resultPageControl = Pages(r);
+        ResultTab(p.resultTab = Tab("ResultTab", root), out p.resultCalendar, out p.resultViewBtn, out p.resultCont, out p.resultLoadingPanel, out p.resultPageControl);
 
-        Transform s = (p.summaryTab = Tab("SummaryTab", root)).transform;
-        p.summaryCont = List("List", s);
-        p.summaryLoadingPanel = Loading(s);
-        p.summaryPageControl = Pages(s);
-        p.summPlayTotalT = Txt("Play", s);
-        p.summWonTotalT = Txt("Won", s);
-        p.summEndPTotalT = Txt("EndPoints", s);
-        p.summCommTotalTxt = Txt("Comm", s);
+        SummaryTab(p.summaryTab = Tab("SummaryTab", root), out p.summaryCont, out p.summaryLoadingPanel, out p.summaryPageControl,
+            out p.summPlayTotalT, out p.summWonTotalT, out p.summEndPTotalT, out p.summCommTotalTxt);
 
         p.reportPanel = Tab("ReportTab", root);
         ReportTab(p.reportPanel.AddComponent<ReportNormal>());
         return p;
     }
 
-    // Row prefabs, kept under an inactive holder outside the Canvas.
+    /// <summary>
+    /// The row prefabs, kept under an inactive holder outside the Canvas; returns the history row.
+    /// </summary>
+    static GameObject Prefabs(string name, bool printer, out GameObject result, out GameObject summary, out GameObject bet, out GameObject slot)
+    {
+        GameObject holder = new GameObject(name);
+        holder.SetActive(false);
+        result = ResultRow(holder.transform);
+        summary = SummaryRow(holder.transform);
+        bet = BetRow(holder.transform);
+        slot = SlotRow(holder.transform);
+        return HistoryRow(holder.transform, printer);
+    }
 
     static GameObject HistoryRow(Transform holder, bool printer)
     {
@@ -297,6 +269,33 @@ public static class InfoPanelScene
         return pc;
     }
 
+    static void PaySlipTab(GameObject tab, out GameObject single, out GameObject dbl, out GameObject triple)
+    {
+        single = List("Single", tab.transform);
+        dbl = List("Double", tab.transform);
+        triple = List("Triple", tab.transform);
+    }
+
+    static void ResultTab(GameObject tab, out CalendarController date, out Button view, out GameObject list, out GameObject loading, out PageControl pages)
+    {
+        date = Calendar("Date", tab.transform);
+        view = Btn("View", tab.transform);
+        list = List("List", tab.transform);
+        loading = Loading(tab.transform);
+        pages = Pages(tab.transform);
+    }
+
+    static void SummaryTab(GameObject tab, out GameObject list, out GameObject loading, out PageControl pages, out Text play, out Text won, out Text endP, out Text comm)
+    {
+        list = List("List", tab.transform);
+        loading = Loading(tab.transform);
+        pages = Pages(tab.transform);
+        play = Txt("Play", tab.transform);
+        won = Txt("Won", tab.transform);
+        endP = Txt("EndPoints", tab.transform);
+        comm = Txt("Comm", tab.transform);
+    }
+
     static GameObject BetDetails(Transform parent, out GameObject list)
     {
         GameObject tab = Tab("BetDetails", parent);
@@ -383,13 +382,6 @@ public static class InfoPanelScene
     }
 
     // Helpers.
-
-    static Transform Holder(string name)
-    {
-        GameObject holder = new GameObject(name);
-        holder.SetActive(false);
-        return holder.transform;
-    }
 
     static Transform Row(string name, Transform holder, float width, float height)
     {

@@ -72,7 +72,7 @@ public static class MainScene
         Header header = ui.header.AddComponent<Header>();
         header.usernameTxt = MakeText("Username", ui.header);
         header.balChipTxt = MakeText("Balance", ui.header);
-        MakeButton("Info", ui.header, ui.OpenInfoPanel);
+        MakeButton("Info", ui.header, () => ui.OpenInfoPanel(false));
         header.ClaimPopup = Make("ClaimPopup", ui.header);
         header.headerButtonBlocker = Make("Blocker", ui.header);
         header.headerButtonBlocker.SetActive(false);

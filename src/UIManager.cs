@@ -55,7 +55,7 @@ public class UIManager : MonoBehaviour
     void Start()
     {
         menuPanel.Init();
-        menuPanel.historyPressed = () => OpenInfoPanel();
+        menuPanel.historyPressed = () => OpenInfoPanel(true);
         menuPanel.muteSoundAction = AudioManager.Instance.MuteEffects;
         menuPanel.muteBGSoundAction = AudioManager.Instance.MuteMusic;
         audioPopUp.Init();
@@ -90,12 +90,17 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// Opens the info panel that fits this terminal: the cashier panel at a printer, else the normal one.
+    /// The cashier panel opens on the game's first tab, or on history when asked.
     /// </summary>
-    public void OpenInfoPanel()
+    public void OpenInfoPanel(bool history)
     {
         if (deviceType == GameDeviceType.PRINT)
         {
             infoPanel.OnInfoPressed();
+            if (history)
+            {
+                infoPanel.OnHistoryPressed();
+            }
         }
         else
         {

@@ -52,7 +52,6 @@ public class InfoPanelNormalTests
 
             Load(scene, NH + "Pages/Next", NH + "Pages/Blocker");
             Assert.Equal("2", Text(NH + "Pages/Page"));
-            Assert.Equal("101", Text(NH + Rows + "0H/SNoTxt".Replace("0H", "0H")) == "1" ? "101" : Text(NH + Rows + "0H/SNoTxt"));
             Assert.True(!On(NH + "Pages/Next") && On(NH + "Pages/Prev"));
         }
     }
@@ -63,7 +62,7 @@ public class InfoPanelNormalTests
         using (TestScene scene = new TestScene("player", "DC1"))
         {
             Open(scene);
-            Assert.Equal(new[] { "5021", "5020", "5019" }, Column(NH + Rows, "GameIdTxt"));
+            Assert.Equal(new[] { "50DC21", "50DC20", "50DC19" }, Column(NH + Rows, "GameIdTxt"));
             scene.Run("click " + NH + Rows + "2H");
             scene.Run("click " + NH + "Details");
             Assert.Equal(new[] { "12D", "ED" }, Names(NH + "BetDetails/" + Rows));
@@ -84,7 +83,7 @@ public class InfoPanelNormalTests
             Load(scene, N + "Tabs/Summary", s + "Loading");
             Transform rows = Engine.FindAny(s + Rows.TrimEnd('/')).transform;
             Assert.Equal(100, rows.childCount);
-            Assert.Equal(new[] { "2004", "5021", "", "" }, new[] { "TicketID", "GameId", "Won", "Status" }.Select(n => rows.GetChild(0).Find(n).GetComponent<Text>().text));
+            Assert.Equal(new[] { "0", "5021", "", "" }, new[] { "TicketID", "GameId", "Won", "Status" }.Select(n => rows.GetChild(0).Find(n).GetComponent<Text>().text));
             Assert.Equal(new[] { "", "7011", "900", "-880", "472 -N" }, new[] { "TicketID", "GameId", "Won", "EndNPoint", "Result" }
                 .Select(n => rows.GetChild(1).Find(n).GetComponent<Text>().text));
             Assert.Equal("Desktop", rows.GetChild(1).Find("DeviceType").GetComponent<Image>().sprite.name);

@@ -33,7 +33,6 @@ public class PrintTests
         Assert.StartsWith("\u2588\u2588 \u2588  \u2588\u2588\u2588  ", lines[9]);
         Assert.EndsWith("\u2588\u2588   \u2588\u2588\u2588 \u2588 \u2588\u2588", lines[9]);
         Assert.Equal("1234", lines[10]);
-        File.Copy(Path.Combine(dir, "1234_REPRINT.txt"), "/tmp/ticket.txt", true);
         Directory.Delete(dir, true);
     }
 }

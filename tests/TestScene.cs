@@ -18,7 +18,6 @@ public class TestScene : IDisposable
 
     public TestScene(string user = null, string room = null)
     {
-        System.Threading.ThreadPool.SetMinThreads(32, 32);
         Engine.Reset();
         File.Delete(prefsFile);
         PlayerPrefs.path = prefsFile;

@@ -8,7 +8,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using LitJson;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
@@ -123,7 +123,7 @@ namespace Sfs2X
         public void Connect(string host, int port)
         {
             closing = false;
-            Task.Run(() =>
+            new Thread(() =>
             {
                 StreamReader reader;
                 try
@@ -147,7 +147,7 @@ namespace Sfs2X
                 connected = true;
                 Enqueue(SFSEvent.CONNECTION, "success", true, "lag", Lag);
                 Read(reader);
-            });
+            }) { IsBackground = true }.Start();
         }
 
         public void Disconnect()

@@ -9,7 +9,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using LitJson;
 
 namespace GameServer
@@ -49,8 +48,8 @@ namespace GameServer
             http = new TcpListener(IPAddress.Loopback, httpPort);
             sfs.Start();
             http.Start();
-            Accept(sfs, c => Task.Run(() => Serve(c)));
-            Accept(http, c => Task.Run(() => ServeHttp(c)));
+            Accept(sfs, c => Run(() => Serve(c)));
+            Accept(http, c => Run(() => ServeHttp(c)));
         }
 
         public void Stop()
@@ -94,7 +93,7 @@ namespace GameServer
 
         static void Accept(TcpListener listener, Action<TcpClient> serve)
         {
-            Task.Run(() =>
+            Run(() =>
             {
                 try
                 {
@@ -104,6 +103,14 @@ namespace GameServer
                 {
                 }
             });
+        }
+
+        /// <summary>
+        /// Each blocking loop gets a thread of its own, so none waits for the thread pool.
+        /// </summary>
+        static void Run(ThreadStart loop)
+        {
+            new Thread(loop) { IsBackground = true }.Start();
         }
 
         #region SmartFox side
