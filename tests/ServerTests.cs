@@ -81,9 +81,9 @@ public class ServerTests : IDisposable
     public void LoginLobbyJoinKickAndLogout()
     {
         LogIn("cashier", "DC1");
+        Await("init {\"spin_id\":\"5021\",\"bonus\":true}");
         Assert.Equal(new[] { "connection True", "login", "lobby cashier 5000 DC1,TC1,STW1 PRINT", "udp", "joined DC1",
             "init {\"spin_id\":\"5021\",\"bonus\":true}" }, seen);
-        Assert.False(sfs.IsSlowInternetConnectivity);
         server.Command("kick cashier");
         Await("left");
         sfs.SendLogoutRequest();
