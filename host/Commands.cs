@@ -86,6 +86,8 @@ public static class Commands
         Button button = t.GetComponent<Button>();
         Toggle toggle = t.GetComponent<Toggle>();
         Slider slider = t.GetComponent<Slider>();
+        Image image = t.GetComponent<Image>();
+        Animator animator = t.GetComponent<Animator>();
         if (text != null && text.text != string.Empty)
         {
             output.AppendLine(path + ": " + text.text);
@@ -105,6 +107,14 @@ public static class Commands
         if (slider != null)
         {
             output.AppendLine(path + " [slider]: " + slider.value.ToString(CultureInfo.InvariantCulture));
+        }
+        if (image != null && image.sprite != null)
+        {
+            output.AppendLine(path + " [image]: " + image.sprite.name);
+        }
+        if (animator != null && animator.currentClip != null)
+        {
+            output.AppendLine(path + " [animator]: " + animator.currentClip);
         }
         foreach (Transform child in t)
         {
