@@ -1,5 +1,5 @@
 // The host's typed input: clicks, typing, sliders and toggles, pointer enter and exit, waiting,
-// the engine's animation events, and a look at the visible texts under a path.
+// the engine's animation events, and a look at the visible texts and sounds under a path.
 using System;
 using System.Globalization;
 using System.Text;
@@ -88,6 +88,7 @@ public static class Commands
         Slider slider = t.GetComponent<Slider>();
         Image image = t.GetComponent<Image>();
         Animator animator = t.GetComponent<Animator>();
+        AudioSource audio = t.GetComponent<AudioSource>();
         if (text != null && text.text != string.Empty)
         {
             output.AppendLine(path + ": " + text.text);
@@ -115,6 +116,10 @@ public static class Commands
         if (animator != null && animator.currentClip != null)
         {
             output.AppendLine(path + " [animator]: " + animator.currentClip);
+        }
+        if (audio != null)
+        {
+            output.AppendLine(path + " [audio" + (audio.mute ? ", muted" : "") + "]: " + (audio.lastPlayed != null ? audio.lastPlayed.name + ", played " + audio.plays : "nothing played"));
         }
         foreach (Transform child in t)
         {

@@ -21,9 +21,11 @@ public static class MainScene
         GameController gameController = camera.AddComponent<GameController>();
         camera.AddComponent<SFSConnect>();
         GameManager gameManager = camera.AddComponent<GameManager>();
-        AudioManager audio = camera.AddComponent<AudioManager>();
-        audio.effectsSource = Make("Effects", camera).AddComponent<AudioSource>();
-        audio.musicSource = Make("Music", camera).AddComponent<AudioSource>();
+        GameObject sound = new GameObject("Audio");
+        sound.SetActive(false);
+        AudioManager audio = sound.AddComponent<AudioManager>();
+        audio.effectsSource = Make("Effects", sound).AddComponent<AudioSource>();
+        audio.musicSource = Make("Music", sound).AddComponent<AudioSource>();
         audio.musicSource.clip = new AudioClip { name = "BACKGROUND" };
         string[] music = Enum.GetNames(typeof(GameUtil.Music));
         string[] effects = Enum.GetNames(typeof(Effects));
@@ -89,13 +91,12 @@ public static class MainScene
         ui.popupManager.messagePopup = MakePopup("Message", ui.popupManager.gameObject, gameManager, out ui.popupManager.messageTxt);
 
         ui.updateDialog = Make("UpdateDialog", canvas);
-        ui.updateDialog.AddComponent<UpdateDialog>().statusTxt = MakeText("Status", ui.updateDialog);
+        ui.updateDialog.AddComponent<UpdateDialog>();
 
         ui.passwordDialog = Make("PasswordDialog", canvas);
         PasswordDialog password = ui.passwordDialog.AddComponent<PasswordDialog>();
         password.oldPassInput = Make("OldPassword", ui.passwordDialog).AddComponent<InputField>();
         password.newPassInput = Make("NewPassword", ui.passwordDialog).AddComponent<InputField>();
-        password.errorTxt = MakeText("Error", ui.passwordDialog);
         MakeButton("Submit", ui.passwordDialog, password.OnSubmitPressed);
 
         ui.settingsPanel = Make("SettingsPanel", canvas).AddComponent<SettingsPanel>();
@@ -103,13 +104,14 @@ public static class MainScene
         ui.settingsPanel.printerGameToggle = Make("PrinterGame", settings).AddComponent<Toggle>();
         ui.settingsPanel.shortTimerToggle = Make("ShortTimer", settings).AddComponent<Toggle>();
         ui.settingsPanel.longTimerToggle = Make("LongTimer", settings).AddComponent<Toggle>();
+        ui.settingsPanel.shortTimerToggle.onValueChanged.AddListener(on => ui.settingsPanel.longTimerToggle.isOn = !on);
+        ui.settingsPanel.longTimerToggle.onValueChanged.AddListener(on => ui.settingsPanel.shortTimerToggle.isOn = !on);
         ui.settingsPanel.muteToggle = Make("Mute", settings).AddComponent<Toggle>();
         ui.settingsPanel.saveBtn = MakeButton("Save", settings, null);
 
         // Info panels
         ui.infoPanel = InfoPanelScene.BuildPrinter(canvas.transform);
         ui.infoPanelNormal = InfoPanelScene.BuildNormal(canvas.transform);
-        ui.infoPanel.gameObject.SetActive(false);
         ui.rulesSprites = new Sprite[Enum.GetNames(typeof(GameType)).Length];
         for (int i = 0; i < ui.rulesSprites.Length; i++)
         {
@@ -154,6 +156,7 @@ public static class MainScene
         }
 
         camera.SetActive(true);
+        sound.SetActive(true);
         canvas.SetActive(true);
     }
 

@@ -10,13 +10,11 @@ public class PasswordDialog : MonoBehaviour
 {
     public InputField oldPassInput;
     public InputField newPassInput;
-    public Text errorTxt;
     public PassPanelState state;
 
     public void EnablePanel(bool enable, PassPanelState panelState)
     {
         state = panelState;
-        errorTxt.text = string.Empty;
         oldPassInput.text = string.Empty;
         newPassInput.text = string.Empty;
         gameObject.SetActive(enable);
@@ -24,11 +22,6 @@ public class PasswordDialog : MonoBehaviour
 
     public void OnSubmitPressed()
     {
-        if (newPassInput.text == string.Empty)
-        {
-            errorTxt.text = "Enter a new password";
-            return;
-        }
         string userName = UIManager.Instance.login.GetComponent<LoginController>().nameInput.text;
         SFSConnect.Instance.SendChangePassword(userName, oldPassInput.text, newPassInput.text);
     }

@@ -27,15 +27,15 @@ public class SettingsPanel : MonoBehaviour
     public void UpdateGameDetails(bool printerGame, int timerIndex, bool mute)
     {
         printerGameToggle.isOn = printerGame;
-        shortTimerToggle.isOn = timerIndex == 1;
-        longTimerToggle.isOn = timerIndex != 1;
+        shortTimerToggle.isOn = timerIndex == 2;
+        longTimerToggle.isOn = timerIndex != 2;
         muteToggle.isOn = mute;
     }
 
     public void OnSavePressed()
     {
         UIManager.Instance.printerGame = printerGameToggle.isOn;
-        UIManager.Instance.gameTimerIndex = shortTimerToggle.isOn ? 1 : 2;
+        UIManager.Instance.gameTimerIndex = shortTimerToggle.isOn ? 2 : 1;
         UIManager.Instance.muteB = muteToggle.isOn;
         AudioManager.Instance.MuteEffects(muteToggle.isOn);
         UIManager.Instance.SaveUser();

@@ -61,6 +61,7 @@ public class UIManager : MonoBehaviour
         audioPopUp.Init();
         audioPopUp.muteSoundAction = AudioManager.Instance.MuteEffects;
         audioPopUp.muteBGSoundAction = AudioManager.Instance.MuteMusic;
+        infoPanel.Init();
         infoPanelNormal.Init();
         AudioManager.Instance.MuteEffects(muteB);
         AudioManager.Instance.MuteMusic(muteBG);

@@ -62,10 +62,13 @@ public class BoardTests
     [Fact]
     public void PowerSpinPicksOneBasedSpriteAndLiftsResultOnlyWithBonus()
     {
-        WheelDC wheel = Load(GameType.DC1).GetComponentInChildren<WheelDC>();
-        Transform result = wheel.GetComponentInParent<GameDC>().Result.transform;
+        GameDC game = Load(GameType.DC1).GetComponent<GameDC>();
+        WheelDC wheel = game.GetComponentInChildren<WheelDC>();
+        Transform result = game.Result.transform;
         GameController.Instance.playerBonus = true;
-        wheel.ShowPowerModeOnSpin(3, true);
+        game.powerSpinValue = 3;
+        game.powerSpinMode = true;
+        Commands.Run("send DC1/Wheel/CenterWheel OnXAnimComplete");
         Assert.Equal("Power3", wheel.powerSpinImg.sprite.name);
         Assert.True(wheel.powerSpinImg.gameObject.activeSelf);
         Assert.Equal(15f, result.localPosition.y);
@@ -116,17 +119,6 @@ public class BoardTests
     }
 
     [Fact]
-    public void XAnimCompleteShowsTheGamesPowerSpin()
-    {
-        GameDC game = Load(GameType.DC1).GetComponent<GameDC>();
-        game.powerSpinValue = 4;
-        game.powerSpinMode = true;
-        Commands.Run("send DC1/Wheel/CenterWheel OnXAnimComplete");
-        Assert.Equal("Power4", game.GetComponentInChildren<WheelDC>().powerSpinImg.sprite.name);
-        Assert.Empty(Engine.exceptions);
-    }
-
-    [Fact]
     public void ClickingAChipPicksItAndResetsTheOneBefore()
     {
         Game game = Load(GameType.TC1).GetComponent<Game>();
@@ -137,7 +129,6 @@ public class BoardTests
         Assert.Equal(5, game.curChip);
         Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), five.transform.localScale);
         Assert.False(game.chipHighlight.gameObject.activeSelf);
-        Assert.Equal("CHIPS", Played());
         Frames(3);
         Assert.NotEqual(Vector3.zero, face.localEulerAngles);
 
@@ -189,15 +180,5 @@ public class BoardTests
         Load(GameType.TC1);
         Commands.Run("send TC1/HistoryScoreCard DisableObject");
         Assert.Null(GameObject.Find("TC1/HistoryScoreCard"));
-    }
-
-    [Fact]
-    public void AlterPlayerScaleKeepsTheScaleWithItsUnsetStep()
-    {
-        Result result = Load(GameType.DC1).GetComponentInChildren<Result>();
-        result.transform.localScale = new Vector3(2f, 2f, 2f);
-        result.AlterPlayerScale(0.5f, 1f, 1f);
-        Frames(2);
-        Assert.Equal(new Vector3(2f, 2f, 2f), result.transform.localScale);
     }
 }

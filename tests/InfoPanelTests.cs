@@ -166,11 +166,16 @@ public class InfoPanelTests
             Assert.StartsWith("REPRINT", File.ReadAllText(Path.Combine(printed, "1002_REPRINT.txt")));
 
             PickYesterday(scene, H + "From");
+            scene.Run("click " + H + "To");
+            scene.Run("click " + H + "To/Picker/Days/" + DateTime.Today.Day);
             Load(scene, H + "View", H + "Loading");
             Assert.Equal("PENDING", Text(H + Rows + "1008H/ClaimTxt"));
+            scene.Run("set " + H + "ClaimPrint true");
             scene.Run("click " + H + "ClaimAll");
             TestScene.Until(() => Text("Canvas/Header/Balance") == "6590");
             TestScene.Until(() => Text(H + Rows + "1008H/ClaimTxt") == "DONE");
+            Assert.StartsWith("ALL_CLAIM", File.ReadAllText(Path.Combine(printed, "1008_ALL_CLAIM.txt")));
+            Assert.False(File.Exists(Path.Combine(printed, "1001_CLAIM.txt")));
         }
     }
 

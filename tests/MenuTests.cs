@@ -56,12 +56,11 @@ public class MenuTests
         using (TestScene scene = new TestScene("player", "TC1"))
         {
             scene.Run("click /TC1/Chips/Chip5");
-            Assert.Equal("CHIPS", Effects.lastPlayed.name);
-            Effects.lastPlayed = null;
+            Assert.Equal("/Audio/Effects [audio]: CHIPS, played 1\n", scene.Run("show /Audio/Effects").Replace("\r", ""));
             scene.Run("click Canvas/Header/Menu");
             scene.Run("set Canvas/MenuPanel/MuteSound 1");
             scene.Run("click /TC1/Chips/Chip10");
-            Assert.Null(Effects.lastPlayed);
+            Assert.Equal("/Audio/Effects [audio, muted]: CHIPS, played 1\n", scene.Run("show /Audio/Effects").Replace("\r", ""));
         }
     }
 
@@ -74,9 +73,11 @@ public class MenuTests
             TestScene.Until(() => TestScene.Visible("Canvas/SettingsPanel"));
             scene.Run("set Canvas/SettingsPanel/PrinterGame true");
             scene.Run("set Canvas/SettingsPanel/Mute true");
+            scene.Run("set Canvas/SettingsPanel/LongTimer true");
             scene.Run("click Canvas/SettingsPanel/Save");
             Assert.False(TestScene.Visible("Canvas/SettingsPanel"));
             Assert.True(Effects.mute);
+            Assert.Equal(1, UIManager.Instance.gameTimerIndex);
 
             scene.Run("click Canvas/Lobby/Exit");
             Engine.Reset();

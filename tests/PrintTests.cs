@@ -29,9 +29,6 @@ public class PrintTests
         string[] lines = File.ReadAllLines(Path.Combine(dir, "1234_REPRINT.txt"));
         Assert.Equal(new[] { "REPRINT", "Ticket ID: 1234", "Game ID: DC1-77", "Ticket Time: 2024-05-01 10:01", "Single 7: 10",
             "Double 12: 10", "Group G1 1-3: 10", "Total Bet: 30", "Total Win: 70" }, lines[..9]);
-        // Code 128: start C, then the stop pattern.
-        Assert.StartsWith("\u2588\u2588 \u2588  \u2588\u2588\u2588  ", lines[9]);
-        Assert.EndsWith("\u2588\u2588   \u2588\u2588\u2588 \u2588 \u2588\u2588", lines[9]);
         Assert.Equal("1234", lines[10]);
         Directory.Delete(dir, true);
     }

@@ -48,7 +48,7 @@ public class StartTests
             Assert.Equal("5000", TestScene.TextOf("Canvas/Header/Balance"));
             Assert.Equal("Select GameType", TestScene.TextOf("Canvas/PopupManager/Alert/Text"));
             Assert.True(TestScene.Visible("Canvas/SettingsPanel"));
-            Assert.Contains("LongTimer [x]", scene.Run("show Canvas/SettingsPanel"));
+            Assert.Contains("ShortTimer [x]", scene.Run("show Canvas/SettingsPanel"));
             Assert.True(UIManager.Instance.Print);
 
             scene.Run("click Canvas/Lobby/Exit");

@@ -61,17 +61,18 @@ namespace Aptitude
 		}
 
 		/// <summary>
-		/// Prints the claimed or cancelled ticket when the cashier chose to print claims or cancels.
+		/// Prints the claimed (or all claimed) or cancelled tickets when the cashier chose to print claims or cancels.
 		/// </summary>
 		void PrintTicket (string cmd, SFSObject data)
 		{
 			bool cancel = cmd == "PRINTER_DELETE";
-			if (!UIManager.Instance.Print || !(cancel ? UIManager.Instance.cancelPrint : UIManager.Instance.claimPrint) || !data.ContainsKey ("ticket_id")) {
+			bool all = cmd == "PRINTER_CLAIM_TODAY_TICKETS";
+			if (!UIManager.Instance.Print || !(cancel ? UIManager.Instance.cancelPrint : UIManager.Instance.claimPrint) || !(all || data.ContainsKey ("ticket_id"))) {
 				return;
 			}
 			foreach (GameHistory game in gameHistory) {
-				if (game.ticketId == data.GetLong ("ticket_id")) {
-					UIManager.Instance.printJob.CreateData (game, cancel ? PrinterComponents.PrintType.CANCEL : PrinterComponents.PrintType.CLAIM, 0);
+				if (all ? UIManager.Instance.infoPanel.allClaimTickets.Contains (game.ticketId) : game.ticketId == data.GetLong ("ticket_id")) {
+					UIManager.Instance.printJob.CreateData (game, all ? PrinterComponents.PrintType.ALL_CLAIM : cancel ? PrinterComponents.PrintType.CANCEL : PrinterComponents.PrintType.CLAIM, 0);
 				}
 			}
 		}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, once, clamp, pingPong }
+public enum LeanTweenType { pingPong }
 
 public class LTDescr
 {

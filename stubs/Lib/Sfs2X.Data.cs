@@ -21,7 +21,6 @@ namespace Sfs2X.Entities.Data
 
     public interface ISFSArray
     {
-        int Size();
     }
 
     public class SFSObject : ISFSObject

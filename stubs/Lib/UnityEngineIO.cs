@@ -79,17 +79,6 @@ namespace UnityEngine
             return JsonMapper.ToObject(v.ToJson(), t);
         }
 
-        /// <summary>Assets other than ScriptableObjects come back as blank placeholders named after the path.</summary>
-        public static T Load<T>(string path) where T : Object
-        {
-            if (typeof(ScriptableObject).IsAssignableFrom(typeof(T))) return Load(path) as T;
-            if (typeof(T) != typeof(Sprite) && typeof(T) != typeof(AudioClip)) return null;
-            if (!cache.TryGetValue(path, out var o))
-                cache[path] = o = (T)Activator.CreateInstance(typeof(T));
-            o.name = Path.GetFileName(path);
-            return (T)o;
-        }
-
         static Type FindType(string name)
         {
             foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
@@ -101,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW
     {
         public const string origin = "https://cp.elveren.example";
         static readonly HttpClient http = new HttpClient();
@@ -111,7 +100,6 @@ namespace UnityEngine
         public bool isDone { get { return done; } }
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public override bool keepWaiting { get { return !done; } }
 
         public WWW(string url)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the frame loop (stand-in only `Engine`): lifecycle calls, coroutines,
-// Invoke timers, LeanTween updates, Destroy at frame end, Instantiate, Find and pointer events.
+// LeanTween updates, Destroy at frame end, Instantiate, Find and pointer events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,18 +16,10 @@ namespace UnityEngine
         public const float frameTime = 1f / 30f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         /// <summary>Exceptions thrown by scripts inside the loop or pointer events (Unity logs and goes on).</summary>
         public static readonly List<Exception> exceptions = new List<Exception>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-
-        internal class Invocation
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float at, repeat;
-        }
 
         public static void Frame(float deltaTime)
         {
@@ -47,13 +39,6 @@ namespace UnityEngine
             }
             foreach (var b in behaviours)
                 if (b.m_started && b.isActiveAndEnabled) Call(b, "Update");
-            foreach (var i in invokes.ToArray())
-            {
-                if (i.owner.m_destroyed) { invokes.Remove(i); continue; }
-                if (i.at > Time.time + 1e-4f) continue;
-                if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                Call(i.owner, i.method);
-            }
             foreach (var c in coroutines.ToArray())
                 if (!c.done && c.frame < Time.frameCount && Ready(c.wait)) Step(c);
             coroutines.RemoveAll(c => c.done);
@@ -87,7 +72,6 @@ namespace UnityEngine
             DestroyQueued();
             objects.Clear();
             coroutines.Clear();
-            invokes.Clear();
             exceptions.Clear();
             LeanTween.tweens.Clear();
             SceneManager.loaded.Clear();
@@ -239,7 +223,6 @@ namespace UnityEngine
 
         static bool Ready(object wait)
         {
-            if (wait is float until) return Time.time >= until - 1e-4f;
             if (wait is Coroutine c) return c.done;
             return true;
         }
@@ -261,7 +244,7 @@ namespace UnityEngine
                 }
                 var cur = top.Current;
                 if (cur is IEnumerator e2) { c.stack.Add(e2); continue; }
-                c.wait = cur is WaitForSeconds w ? Time.time + w.seconds : cur;
+                c.wait = cur;
                 return;
             }
         }
@@ -306,7 +289,7 @@ namespace UnityEngine
         }
 
         /// <summary>Instantiate: clones the hierarchy and points the clone's fields at the clone's own objects.</summary>
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Clone(Object original, Transform parent)
         {
             var map = new Dictionary<Object, Object>();
             GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
@@ -331,7 +314,7 @@ namespace UnityEngine
             }
             foreach (var kv in map) if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map);
             var root = (GameObject)map[src];
-            if (!(parent is null)) root.transform.SetParent(parent, worldPositionStays);
+            if (!(parent is null)) root.transform.SetParent(parent, false);
             root.m_active = src.m_active;
             Sync(root);
             return map[original];

@@ -72,7 +72,6 @@ namespace UnityEngine
     {
         static readonly bool on = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogException(Exception e) { Engine.LogException(e); }
         static void Write(string kind, object message) { if (on) Console.Error.WriteLine(kind + message); }
@@ -93,20 +92,8 @@ namespace UnityEngine
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class)]
     public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    }
 
     public struct Rect
     {
@@ -126,11 +113,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute, loop;
-        /// <summary>Stand-in only: the clip last started by Play or PlayOneShot.</summary>
+        /// <summary>Stand-in only: the clip last started by Play or PlayOneShot, and how many clips started.</summary>
         public AudioClip lastPlayed;
-        public bool isPlaying { get; private set; }
-        public void Play() { lastPlayed = clip; isPlaying = true; }
-        public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
+        public int plays;
+        public void Play() { lastPlayed = clip; plays++; }
+        public void PlayOneShot(AudioClip clip) { lastPlayed = clip; plays++; }
     }
 
     public class Animator : Behaviour

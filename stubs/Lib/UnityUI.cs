@@ -39,7 +39,7 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public readonly ToggleEvent onValueChanged = new ToggleEvent();
-        [SerializeField] bool m_IsOn;
+        bool m_IsOn;
         public bool isOn
         {
             get { return m_IsOn; }
@@ -52,15 +52,13 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
         public readonly SliderEvent onValueChanged = new SliderEvent();
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
+        float m_Value;
         public float value
         {
             get { return m_Value; }
             set
             {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                float v = Mathf.Clamp01(value);
                 if (m_Value == v) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
