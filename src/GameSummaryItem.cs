@@ -83,10 +83,10 @@ public class GameSummaryItem : MonoBehaviour
 
                 result.text = string.Empty;
 
-                // Both result children are hidden, so neither a card image nor a bonus suffix from
-                // an earlier draw stays visible.
+                // The card image is hidden and the bonus suffix cleared, so neither stays visible
+                // from an earlier draw.
                 result.transform.GetChild(0).gameObject.SetActive(false);
-                result.transform.GetChild(1).gameObject.SetActive(false);
+                result.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                 drawTime.text = history.DrawTime;
             }
             else

@@ -635,13 +635,13 @@ public class InfoPanel : MonoBehaviour {
         totalPages = 0;
         Debug.Log(totalEntrys + " total entrys");
 
-        // The page count is the ceiling of totalCount / 200. For 450 the loop takes 200 twice and
-        // leaves 50, giving 3. For exactly 400 the loop stops at 200 and the remainder adds one
-        // page, giving 2. For 0 no page is counted.
-        while (totalEntrys > 200)
+        // The page count is the ceiling of totalCount / 100, the server's page size. For 250 the
+        // loop takes 100 twice and leaves 50, giving 3. For exactly 200 the loop stops at 100 and
+        // the remainder adds one page, giving 2. For 0 no page is counted.
+        while (totalEntrys > 100)
 		{
 			totalPages += 1;
-			totalEntrys -= 200;
+			totalEntrys -= 100;
 		}
 		
 		if (totalEntrys > 0)
@@ -695,7 +695,7 @@ public class InfoPanel : MonoBehaviour {
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    single.Sort(delegate (Bets x, Bets y) { return  x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)); });
+                    single.Sort(delegate (Bets x, Bets y) { return  x.seatNo.Substring(0, 1).CompareTo(y.seatNo.Substring(0, 1)); });
                     doublee.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
                     triple.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
                     break;
@@ -745,9 +745,9 @@ public class InfoPanel : MonoBehaviour {
 		}
 
         // Page button state: first of several pages enables next only; a single page enables
-        // neither; the last of several enables previous only; a middle page enables both. With one
-        // record or none both stay off.
-        if (GameController.Instance.gameHistory.Count > 1)
+        // neither; the last of several enables previous only; a middle page enables both. With no
+        // record both stay off.
+        if (GameController.Instance.gameHistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -813,10 +813,10 @@ public class InfoPanel : MonoBehaviour {
         totalPages = 0;
         Debug.Log(totalEntrys + " total entrys");
 
-        while (totalEntrys > 200)
+        while (totalEntrys > 100)
         {
             totalPages += 1;
-            totalEntrys -= 200;
+            totalEntrys -= 100;
         }
 
         if (totalEntrys > 0)
@@ -871,7 +871,7 @@ public class InfoPanel : MonoBehaviour {
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    single.Sort(delegate (Bets x, Bets y) { return x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)); });
+                    single.Sort(delegate (Bets x, Bets y) { return x.seatNo.Substring(0, 1).CompareTo(y.seatNo.Substring(0, 1)); });
                     break;
                 default:
                     single.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
@@ -916,7 +916,7 @@ public class InfoPanel : MonoBehaviour {
             GameController.Instance.gameHistory.Add(game_H);
         }
 
-        if (GameController.Instance.gameHistory.Count > 1)
+        if (GameController.Instance.gameHistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -1238,7 +1238,7 @@ public class InfoPanel : MonoBehaviour {
 
 	/// <summary>
 	/// Loads draw results for one day into resulthistory and rebuilds the result list. Results page
-	/// by 100, unlike history and unclaimed, which page by 200.
+	/// by 100, like history and unclaimed.
 	/// </summary>
 	IEnumerator loadResult(WWW url){
 
@@ -1302,7 +1302,7 @@ public class InfoPanel : MonoBehaviour {
 
 		PrepareResultHistory ();
 
-        if (resulthistory.Count > 1)
+        if (resulthistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -1479,14 +1479,14 @@ public class InfoPanel : MonoBehaviour {
 						// The ticket id's own string always parses, so this simply widens it to
 						// the long the delete request needs.
 						long.TryParse (game.ticketId.ToString (), out ticketID);
+						o.PutLong ("ticket_id", ticketID);
+						o.PutUtfString("cmd", "delete");
+						SFSConnect.Instance.SendExtensionRequest ("PRINTER_DELETE", o);
 					} else {
 						UpdateStatusMsg (Constants.TICKET_CANCEL_FAILED);
 					}
 				}
 			}
-			o.PutLong ("ticket_id", ticketID);
-            o.PutUtfString("cmd", "delete");
-			SFSConnect.Instance.SendExtensionRequest ("PRINTER_DELETE", o);
 
 		}
 	}
@@ -2469,7 +2469,7 @@ public class InfoPanel : MonoBehaviour {
                         {
                             item.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
                             item.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
-                            allClaimButtonGH.interactable = true;
+                            allClaimButton_UC_GH.interactable = true;
                         }
                     }
                     else
@@ -3481,7 +3481,7 @@ public class InfoPanel : MonoBehaviour {
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    single.Sort(delegate (Bets x, Bets y) { return x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)); });
+                    single.Sort(delegate (Bets x, Bets y) { return x.seatNo.Substring(0, 1).CompareTo(y.seatNo.Substring(0, 1)); });
                     doublee.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
                     triple.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
                     break;
@@ -3523,7 +3523,7 @@ public class InfoPanel : MonoBehaviour {
 		}
 
 		// Same page-button rules as the history list, applied to the summary controls.
-		if (GameController.Instance.gameHistory.Count > 1) {
+		if (GameController.Instance.gameHistory.Count > 0) {
 			if (currentpageNumber == 1 && totalPages > 1) {
 				summaryPageControl.decreaseBtn.interactable = false;
 				summaryPageControl.increaseBtn.interactable = true;
@@ -3576,7 +3576,7 @@ public class InfoPanel : MonoBehaviour {
 		Vector2 AllitemSize = new Vector2(summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70f);
 
 		summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(AllitemSize.x, AllitemSize.y * gameHistoryList.Count);
-		gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
+		summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
 
 		GameController gameController = GameController.Instance;
 

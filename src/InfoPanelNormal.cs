@@ -330,11 +330,12 @@ public class InfoPanelNormal : MonoBehaviour
 
         totalPages = 0;
         Debug.Log(totalEntrys+ " total entrys");
-        // This is ceiling division by 200 done by subtraction. 450 entries give two full pages and
-        // one partial page, so totalPages is 3; a totalCount of 0 leaves it at 0.
-        while (totalEntrys > 200)
+        // This is ceiling division by 100, the server's page size, done by subtraction. 250
+        // entries give two full pages and one partial page, so totalPages is 3; a totalCount of 0
+        // leaves it at 0.
+        while (totalEntrys > 100)
         { totalPages++;
-          totalEntrys-=200;
+          totalEntrys-=100;
         }
 
         if (totalEntrys > 0)
@@ -426,7 +427,7 @@ public class InfoPanelNormal : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.Substring(1,1).CompareTo(y.seatNo.Substring(1, 1)); });
+                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.Substring(0,1).CompareTo(y.seatNo.Substring(0, 1)); });
                     f.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     g.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     break;
@@ -458,8 +459,8 @@ public class InfoPanelNormal : MonoBehaviour
         }
 
         // On page 1 the back arrow is disabled, and on the last page the forward arrow is
-        // disabled. A page holding one entry or none disables both.
-        if (GameController.Instance.gameHistory.Count > 1)
+        // disabled. A page holding no entry disables both.
+        if (GameController.Instance.gameHistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -603,7 +604,7 @@ public class InfoPanelNormal : MonoBehaviour
         }
 
         PrepareResultHistory();
-        if (resulthistory.Count > 1)
+        if (resulthistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -914,6 +915,8 @@ public class InfoPanelNormal : MonoBehaviour
             gameObjects.Add(bets);
 
             bets.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+            bets.transform.localPosition =
+                new Vector3(322f, -(b * bets.GetComponent<RectTransform>().sizeDelta.y + b*10+20), 0f);
             b++;
         }
 
@@ -999,6 +1002,7 @@ public class InfoPanelNormal : MonoBehaviour
     void PrepareGameHistory()
     {
         ClearGameHistory(gameHistoryCont);
+        detailsBtn.interactable = false;
 
         GameController c = GameController.Instance;
         PopulateGameHistory(c.gameHistory);
@@ -1075,10 +1079,10 @@ public class InfoPanelNormal : MonoBehaviour
         endPTotal = 0;
         Vector2 cont = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50f);
         Debug.Log("count: "+gameHistoryList.Count);
-        // The content height is 50 × (count + count × 10), which is 550 per entry, so 4 entries
-        // give 2200.
+        // The content height is 50 × count + count × 10, the rows' step of 60 per entry, so 4
+        // entries give 240.
         gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta =
-            new Vector2(cont.x, cont.y * (gameHistoryList.Count+gameHistoryList.Count*10));
+            new Vector2(cont.x, cont.y * gameHistoryList.Count+gameHistoryList.Count*10);
         foreach (GameUtil.GameHistory r in gameHistoryList)
         {
             GameObject item = Instantiate(gameHistoryPrefab);
@@ -2181,7 +2185,7 @@ public class InfoPanelNormal : MonoBehaviour
             GameController.Instance.gameHistory.Add(ticket);
         }
 
-        if (GameController.Instance.gameHistory.Count > 1)
+        if (GameController.Instance.gameHistory.Count > 0)
         {
             if (currentpageNumber == 1 && totalPages > 1)
             {
@@ -2233,7 +2237,7 @@ public class InfoPanelNormal : MonoBehaviour
         Vector2 cont = new Vector2(summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 70f);
         summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta =
             new Vector2(cont.x, cont.y * gameHistoryList.Count);
-        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0f,0f,0f);
+        summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0f,0f,0f);
         Aptitude.GameController v = Aptitude.GameController.Instance;
         foreach (GameUtil.GameHistory r in gameHistoryList)
         {

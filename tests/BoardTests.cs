@@ -104,6 +104,9 @@ public class BoardTests
         Frames(10);
         Assert.True(wheel.powerSpinImg.color.a > 0f);
         Assert.True(result.transform.localScale.x < 1f);
+        wheel.ShowPowerModeOnSpin(2, true);
+        Frames(10);
+        Assert.Equal(Vector3.one, result.transform.localScale);
     }
 
     [Fact]

@@ -48,11 +48,22 @@ public class InfoPanelNormalTests
             scene.Run("click " + NH + Rows + "0H/ResultTxt");
             Assert.True(On(NH + "Details"));
             scene.Run("click " + NH + "Details");
-            Assert.Equal(new[] { "Single : 2", "Double : 47" }, Column(NH + "BetDetails/" + Rows, "Seat"));
+            Assert.Equal(new[] { "Single : 2", "Single : 7", "Double : 47" }, Column(NH + "BetDetails/" + Rows, "Seat"));
 
             Load(scene, NH + "Pages/Next", NH + "Pages/Blocker");
             Assert.Equal("2", Text(NH + "Pages/Page"));
+            Assert.True(On(NH + "Pages/Next") && On(NH + "Pages/Prev"));
+            scene.Run("click " + NH + Rows + "90H/ResultTxt");
+            Load(scene, NH + "Pages/Next", NH + "Pages/Blocker");
+            Assert.Equal(11, Names(NH + Rows).Length);
             Assert.True(!On(NH + "Pages/Next") && On(NH + "Pages/Prev"));
+            Assert.False(On(NH + "Details"));
+
+            scene.Run("click " + N + "Close");
+            UIManager.Instance.gameType = GameType.AB1;
+            Open(scene);
+            Assert.Equal("7011", Text(NH + Rows + "0H/GameIdTxt"));
+            Assert.Empty(Engine.exceptions);
         }
     }
 
@@ -67,6 +78,8 @@ public class InfoPanelNormalTests
             scene.Run("click " + NH + "Details");
             Assert.Equal(new[] { "12D", "ED" }, Names(NH + "BetDetails/" + Rows));
             Assert.Equal(new[] { "20", "10" }, Column(NH + "BetDetails/" + Rows, "Chips"));
+            Transform seat = Engine.FindAny(NH + "BetDetails/" + Rows + "12D").transform;
+            Assert.Equal(seat.localPosition.y - seat.GetComponent<RectTransform>().sizeDelta.y - 10, Engine.FindAny(NH + "BetDetails/" + Rows + "ED").transform.localPosition.y);
 
             string r = N + "ResultTab/";
             Load(scene, N + "Tabs/Result", r + "Loading");

@@ -193,29 +193,38 @@ public class InfoPanelTests
                 scene.Run("click " + H + Rows + ticket + "H");
                 panel.ClaimTicket();
             }
+            scene.Run("click " + H + Rows + "1005H");
+            scene.Run("click " + H + "Cancel");
+            TestScene.Until(() => Text(H + Rows + "1005H/ClaimTxt") == "CANCELLED");
+            scene.Run("click " + H + Rows + "1007H");
+            scene.Run("click " + H + "Cancel");
             scene.Run("wait 0.3");
             Assert.False(TestScene.Visible("Canvas/PopupManager/Alert"));
-            scene.Run("click " + H + Rows + "1002H");
-            panel.DeleteTicket();
+            Assert.DoesNotContain(scene.server.Data.Tickets, t => t.Id == 1007 && t.Cancelled);
+            scene.Run("click " + H + Rows + "1005H");
+            scene.Run("click " + H + "Cancel");
             TestScene.Until(() => TestScene.Visible("Canvas/PopupManager/Alert"));
-            Assert.Equal("Ticket not found", Text("Canvas/PopupManager/Alert/Text"));
-            Assert.Equal("5000", Text("Canvas/Header/Balance"));
-            Assert.DoesNotContain(scene.server.Data.Tickets, t => t.Id == 1002 && t.Cancelled);
+            Assert.Equal("The ticket is already cancelled", Text("Canvas/PopupManager/Alert/Text"));
+            Assert.Equal("5060", Text("Canvas/Header/Balance"));
         }
     }
 
     [Fact]
-    public void HistoryCountsPagesOf200WhileTheServerStepsBy100()
+    public void HistoryPagesStepBy100ToTheLastTickets()
     {
         using (TestScene scene = new TestScene("cashier", "TC1"))
         {
             Open(scene);
             InfoPanel panel = UIManager.Instance.infoPanel;
-            Assert.Equal(2, panel.totalPages);
+            Assert.Equal(3, panel.totalPages);
             Assert.True(On(H + "Pages/Next") && !On(H + "Pages/Prev"));
             Load(scene, H + "Pages/Next", H + "Pages/Blocker");
             Assert.Equal((2, 100), (panel.currentpageNumber, panel.currentOffset));
+            Assert.True(On(H + "Pages/Next") && On(H + "Pages/Prev"));
+            Load(scene, H + "Pages/Next", H + "Pages/Blocker");
+            Assert.Equal((3, 33), (panel.currentpageNumber, Aptitude.GameController.Instance.gameHistory.Count));
             Assert.True(!On(H + "Pages/Next") && On(H + "Pages/Prev"));
+            Load(scene, H + "Pages/Prev", H + "Pages/Blocker");
             Load(scene, H + "Pages/Prev", H + "Pages/Blocker");
             Assert.Equal("1", Text(H + "Pages/Page"));
         }

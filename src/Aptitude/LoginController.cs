@@ -238,12 +238,12 @@ namespace Aptitude
 			}
 			UIManager.Instance.header.GetComponent<Header> ().usernameTxt.text = "Welcome, " + username;
 			GameController.Instance.userName = username;
-			// float.Parse follows the current culture and throws FormatException on a non-numeric
-			// balance, which stops the rest of this handler.
-			UIManager.Instance.header.GetComponent<Header> ().balChipTxt.text = float.Parse (balance).ToString ();
+			// float.Parse reads the server's dot-separated balance with the invariant culture and
+			// throws FormatException on a non-numeric balance, which stops the rest of this handler.
+			UIManager.Instance.header.GetComponent<Header> ().balChipTxt.text = float.Parse (balance, System.Globalization.CultureInfo.InvariantCulture).ToString ();
 			// The cast truncates toward zero, so a balance of "150.75" is stored as 150 while the
 			// header shows 150.75.
-			GameController.Instance.balance = (int)float.Parse (balance);
+			GameController.Instance.balance = (int)float.Parse (balance, System.Globalization.CultureInfo.InvariantCulture);
 			
 			// First login of this name on the terminal: open settings so a game type is chosen,
 			// then record the name so later logins skip this step.

@@ -162,6 +162,7 @@ namespace DC1
             powerSpinImg.gameObject.SetActive(false);
             powerSpinImg.color = new Color32(255, 255, 255, 255);
             LeanTween.cancel(gameS.Result.gameObject);
+            gameS.Result.transform.localScale = new Vector3(1f, 1f, 1f);
             if (GameController.Instance.playerBonus)
             {
                 // With the bonus active, the result text is lifted 15 units above the center while
