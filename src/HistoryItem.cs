@@ -19,23 +19,23 @@ public class HistoryItem : MonoBehaviour, IPointerClickHandler
         }
 
     }
-    public void UpdateHistory(int sNo, GameUtil.GameHistory gameHistroy)
+    public void UpdateHistory(int sNo, GameUtil.GameHistory gameHistory)
     {
         // sNo is zero-based and is shown from 1, so index 0 displays "1".
         sNoTxt.text = (sNo + 1).ToString();
-        gameIDTxt.text = gameHistroy.gameId;
-        startCTxt.text = gameHistroy.startChip.ToString();
-        playTxt.text = gameHistroy.playedChips.ToString();
-        winTxt.text = gameHistroy.winChips.ToString();
-        endCTxt.text = gameHistroy.endChip.ToString();
+        gameIDTxt.text = gameHistory.gameId;
+        startCTxt.text = gameHistory.startChip.ToString();
+        playTxt.text = gameHistory.playedChips.ToString();
+        winTxt.text = gameHistory.winChips.ToString();
+        endCTxt.text = gameHistory.endChip.ToString();
         // Shows played minus won, so 100 played and 40 won displays 60.
-        endPTxt.text = (gameHistroy.playedChips - gameHistroy.winChips).ToString();
+        endPTxt.text = (gameHistory.playedChips - gameHistory.winChips).ToString();
 
-        resultTxt.text = gameHistroy.luckyNo;
-        ticketIdTxt.text = gameHistroy.ticketId.ToString();
-        ticketTimeTxt.text = gameHistroy.ticketTime.ToString();
+        resultTxt.text = gameHistory.luckyNo;
+        ticketIdTxt.text = gameHistory.ticketId.ToString();
+        ticketTimeTxt.text = gameHistory.ticketTime.ToString();
 
-        drawTimeTxt.text = gameHistroy.DrawTime.ToString();
+        drawTimeTxt.text = gameHistory.DrawTime.ToString();
     }
 
 }

@@ -4,9 +4,6 @@ namespace DC1
 {
     public class InnerWheelDC : MonoBehaviour
     {
-        /// <summary>
-        /// Requires the direct parent to carry a WheelDC, otherwise this throws a null reference.
-        /// </summary>
         GameDC gameS
         {
             get
@@ -15,6 +12,9 @@ namespace DC1
             }
         }
 
+        /// <summary>
+        /// Requires the direct parent to carry a WheelDC, otherwise this throws a null reference.
+        /// </summary>
         void OnXAnimComplete()
         {
             transform.parent.GetComponent<WheelDC>().ShowPowerModeOnSpin(gameS.powerSpinValue, gameS.powerSpinMode);

@@ -44,7 +44,6 @@ namespace TC1
         {
 
             AudioManager.Instance.PlayMusic(Music.CHIPS);
-            int len = transform.parent.childCount;
             // Earlier chips are reset before this one is marked. Each chip needs a child at index
             // 0 so its spin tween can be cancelled.
             foreach (GameObject b in gameS.selectedChip)
