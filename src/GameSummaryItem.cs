@@ -100,8 +100,8 @@ public class GameSummaryItem : MonoBehaviour
                     // The net column is stake minus winnings, so a row that lost shows a positive
                     // figure. For example, a stake of 100 with winnings of 250 shows -150, and a
                     // stake of 100 with no winnings shows 100.
-                    float x = history.playedChips - history.winChips;
-                    endNPoint.text = x.ToString();
+                    float netPoints = history.playedChips - history.winChips;
+                    endNPoint.text = netPoints.ToString();
                     // Zero winnings is checked before the claim flag, so a losing ticket reads NO
                     // WIN whether or not it is marked claimed.
                     if (history.winChips == 0)
@@ -122,8 +122,8 @@ public class GameSummaryItem : MonoBehaviour
                 }
                 else
                 {
-                    // A cancelled ticket shows 0 in the net column instead of stake minus
-                    // winnings, while winnings and closing points are still printed as received.
+                    // Unreachable while the entry test excludes cancelled rows. A cancelled ticket
+                    // would show 0 in the net column, with winnings and closing points as received.
                     endNPoint.text = "0";
                     status.text = "CANCELLED";
                     status.color = Color.red;
@@ -140,7 +140,7 @@ public class GameSummaryItem : MonoBehaviour
                         // The default path hides the card image and clears child 1, so a row that
                         // earlier showed a card game does not keep its image.
                         result.transform.GetChild(0).gameObject.SetActive(false);
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
+                        result.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
 
                         // A bonus value of 1 always prints " -N", even when hasBonus is set. Any
                         // other value prints " -<value>X" only when hasBonus is true. For example,
@@ -172,14 +172,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
                     case "ANDAR BAHAR CLASSIC TIMER":
@@ -192,14 +192,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
                     case "JEETO JOKER TIMER":
@@ -214,14 +214,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
 
@@ -237,14 +237,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
 
@@ -258,14 +258,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
 
@@ -279,14 +279,14 @@ public class GameSummaryItem : MonoBehaviour
 
                         if (history.bonusSpinVal == 1)
                         {
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         else
                         {
                             if (history.hasBonus)
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                             else
-                                result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                                result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                         }
                         break;
                 }
@@ -303,14 +303,14 @@ public class GameSummaryItem : MonoBehaviour
             won.text = history.winChips.ToString();
             // The net column is set here before the cancel check. The cancelled branch then
             // overwrites it with "0".
-            float x = history.playedChips - history.winChips;
-            endNPoint.text = x.ToString();
+            float netPoints = history.playedChips - history.winChips;
+            endNPoint.text = netPoints.ToString();
             endPoint.text = history.endChip.ToString();
 
             if (!history.cancelled)
             {
-                x = history.playedChips - history.winChips;
-                endNPoint.text = x.ToString();
+                netPoints = history.playedChips - history.winChips;
+                endNPoint.text = netPoints.ToString();
                 // The status rules match the first branch: NO WIN, then DONE, then PENDING, with
                 // cancellation taking priority over all three.
                 if (history.winChips == 0)
@@ -344,7 +344,7 @@ public class GameSummaryItem : MonoBehaviour
                 default:
 
                     result.transform.GetChild(0).gameObject.SetActive(false);
-                    result.transform.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
+                    result.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
 
                     if (history.bonusSpinVal == 1)
                     {
@@ -369,14 +369,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
                 case "ANDAR BAHAR CLASSIC TIMER":
@@ -388,14 +388,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
                 case "JEETO JOKER TIMER":
@@ -410,14 +410,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -433,14 +433,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -454,14 +454,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -475,14 +475,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
             }
@@ -500,8 +500,8 @@ public class GameSummaryItem : MonoBehaviour
             won.text = history.winChips.ToString();
             // Same net figure as above, stake minus winnings. No cancellation override happens
             // here, because this branch never checks the cancelled flag.
-            float x = history.playedChips - history.winChips;
-            endNPoint.text = x.ToString();
+            float netPoints = history.playedChips - history.winChips;
+            endNPoint.text = netPoints.ToString();
             endPoint.text = history.endChip.ToString();
             status.text = string.Empty;
 
@@ -512,7 +512,7 @@ public class GameSummaryItem : MonoBehaviour
                 default:
 
                     result.transform.GetChild(0).gameObject.SetActive(false);
-                    result.transform.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
+                    result.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
 
                     if (history.bonusSpinVal == 1)
                     {
@@ -537,14 +537,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -557,14 +557,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
                 case "JEETO JOKER TIMER":
@@ -579,14 +579,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
                 case "24 CARDS TIMER":
@@ -601,14 +601,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -622,14 +622,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
 
@@ -643,14 +643,14 @@ public class GameSummaryItem : MonoBehaviour
 
                     if (history.bonusSpinVal == 1)
                     {
-                        result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                        result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     else
                     {
                         if (history.hasBonus)
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -" + history.bonusSpinVal + "X";
                         else
-                            result.transform.transform.GetChild(1).GetComponent<Text>().text = " -N";
+                            result.transform.GetChild(1).GetComponent<Text>().text = " -N";
                     }
                     break;
             }

@@ -271,8 +271,8 @@ namespace Aptitude
 		private bool isPastUser (string uName)
 		{
 			bool isPastUser = false;
-			// The string.Empty comparison runs first, and a null value equals neither, so null
-			// still reaches the null branch and Split is never called on it.
+			// A null name fails the string.Empty test and is caught by the null test, so Split is
+			// never called on it.
 			if (UIManager.Instance.firstSettingsPlayerName == string.Empty || UIManager.Instance.firstSettingsPlayerName == null) {
 				isPastUser = false;
 			} else {

@@ -110,7 +110,7 @@ namespace DC1
             LeanTween.cancel(powerSpinImg.GetComponent<RectTransform>());
             LeanTween.cancel(gameS.Result.gameObject);
 
-            if (Aptitude.GameController.Instance.playerBonus)
+            if (GameController.Instance.playerBonus)
             {
                 powerSpinImg.gameObject.SetActive(true);
             }

@@ -12,7 +12,7 @@ namespace GameUtil
     public class MultiBet
     {
         /// <summary>
-        /// unique game id received from the server
+        /// unique ticket id received from the server
         /// </summary>
         public string ticketID;
         /// <summary>
@@ -25,7 +25,7 @@ namespace GameUtil
         /// </summary>
         public Dictionary<string, int> multibetDict = new Dictionary<string, int>();
         /// <param name="gId"> unique id of the game recevied from api call</param>
-        /// <param name="tickID">Unique game id received from the server.</param>
+        /// <param name="tickID">Unique ticket id received from the server.</param>
         /// <param name="dict">key is the seat name. Value is the bet amount on particular seat.</param>
         /// <param name="tickTime"> Time of the ticket printed</param>
         public MultiBet(string gId, string tickID, Dictionary<string, int> dict, string tickTime)
@@ -207,7 +207,7 @@ namespace GameUtil
         /// </summary>
         public string nextSpin;
         /// <summary>
-        /// Not covered by the constructor's parameter docs; it is stored as given.
+        /// Card data of the running round, as the server sends it.
         /// </summary>
         public string cardData;
         /// <summary>
@@ -325,7 +325,7 @@ namespace GameUtil
             endChip = eP;
         }
 
-        public GameHistory(string gId, int playerChip, int winChips, bool claim, int ticketID, List<Bets> betS,
+        public GameHistory(string gId, int played, int winChips, bool claim, int ticketID, List<Bets> betS,
             List<Bets> betD, List<Bets> betT, string LNum, int powerS, string drawTime, string tickTime,
             bool cancelledd, double commision, List<GroupBets> groupB, bool hasBonuss, int sP, int eP)
         {
@@ -338,7 +338,7 @@ namespace GameUtil
             cancelled = cancelledd;
             ticketTime = tickTime;
             gameId = gId;
-            playedChips = playerChip;
+            playedChips = played;
             this.winChips = winChips;
             claimed = claim;
             ticketId = ticketID;
@@ -350,7 +350,7 @@ namespace GameUtil
             DrawTime = drawTime;
 
         }
-        public GameHistory(string gId, int playerChip, int winChips, bool claim, int ticketID, List<Bets> betS,
+        public GameHistory(string gId, int played, int winChips, bool claim, int ticketID, List<Bets> betS,
             List<Bets> betD, List<Bets> betT, string LNum, int powerS, string drawTime, string tickTime,
             bool cancelledd, double commision, List<GroupBets> groupB, bool hasBonuss, int sP, int eP, string dType, int tType, string gName)
         {
@@ -364,7 +364,7 @@ namespace GameUtil
             cancelled = cancelledd;
             ticketTime = tickTime;
             gameId = gId;
-            playedChips = playerChip;
+            playedChips = played;
             this.winChips = winChips;
             claimed = claim;
             ticketId = ticketID;
