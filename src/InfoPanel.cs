@@ -149,7 +149,6 @@ public class InfoPanel : MonoBehaviour {
 	[Space]
 	public BonusSprites powerValSprites;
 	public int [] tempI;
-	long ticketID;
 	public Text playTotalT;
 	public Text wonTotalT;
 	public Text endPTotalT;
@@ -246,8 +245,8 @@ public class InfoPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears every list and hides both bet-detail views on each call, whether showing or hiding.
-    /// History is loaded only when the panel is being shown.
+    /// Clears the pay-slip, history, result and summary lists and hides both bet-detail views on
+    /// each call, whether showing or hiding. History is loaded only when the panel is being shown.
     /// </summary>
     internal void EnablePanel(bool v, string cGameID, Sprite rules)
     {
@@ -325,8 +324,8 @@ public class InfoPanel : MonoBehaviour {
 		
 		Debug.Log(url);
 
-		WWW uurl = new WWW (url);
-		StartCoroutine(loadData (uurl));
+		WWW request = new WWW (url);
+		StartCoroutine(loadData (request));
 
 		historyPageControl.blocker.SetActive (true);
 	}
@@ -372,13 +371,13 @@ public class InfoPanel : MonoBehaviour {
         string t = utcTime.TotalMilliseconds.ToString("####");
 
 
-        string trueDate = resultCalendar.date;
+        string resultDate = resultCalendar.date;
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName 
 			+ "&game=" + currentGameID 
 			+ "&gametype=" + UIManager.Instance.gameTimerIndex
-			+ "&fromDate=" + trueDate 
-			+ "&toDate=" + trueDate
+			+ "&fromDate=" + resultDate 
+			+ "&toDate=" + resultDate
             + "&time=" + t
             + "&offset=" + currentOffset;
 		
@@ -387,8 +386,8 @@ public class InfoPanel : MonoBehaviour {
 
 
 
-		WWW uurl = new WWW (url);
-		StartCoroutine(loadResult (uurl));
+		WWW request = new WWW (url);
+		StartCoroutine(loadResult (request));
 
 		resultPageControl.blocker.SetActive (true);
 	}
@@ -441,8 +440,8 @@ public class InfoPanel : MonoBehaviour {
 
         Debug.Log(url);
 
-        WWW uurl = new WWW(url);
-        StartCoroutine(loadUnclaimedData(uurl));
+        WWW request = new WWW(url);
+        StartCoroutine(loadUnclaimedData(request));
 
         unclaimedPageControl.blocker.SetActive(true);
     }
@@ -596,8 +595,7 @@ public class InfoPanel : MonoBehaviour {
 
 	private string jsonData(WWW url){
 		if (url.isDone) {
-			string text = url.text;
-			return text;
+			return url.text;
 		} else
 			return "not loaded";
 	}
@@ -1031,11 +1029,11 @@ public class InfoPanel : MonoBehaviour {
             + "&time=" + t
             + "&offset=" + currentOffset;
 
-        WWW uurl = new WWW(url);
+        WWW request = new WWW(url);
         // The panel is activated before StartCoroutine because Unity will not start a coroutine on
         // an inactive GameObject.
         gameObject.SetActive(true);
-        StartCoroutine(loadUnclaimedData(uurl));
+        StartCoroutine(loadUnclaimedData(request));
 
         historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
         unclaimedBtn.GetComponent<Image>().sprite = TabPressedSprite;
@@ -1119,11 +1117,10 @@ public class InfoPanel : MonoBehaviour {
             + "&time=" + t
             + "&offset=" + currentOffset;
 
-        WWW uurl = new WWW (url);
+        WWW request = new WWW (url);
 		// Activated before the coroutine starts, for the same reason as in OnUnclaimedPressed.
-		// EnablePanel and OnInfoPressed also rely on this when they call in.
 		gameObject.SetActive (true);
-		StartCoroutine(loadData (uurl));
+		StartCoroutine(loadData (request));
 
 		historyBtn.GetComponent<Image> ().sprite = TabPressedSprite;
 		unclaimedBtn.GetComponent<Image> ().sprite = TabNormalSprite;
@@ -1171,14 +1168,14 @@ public class InfoPanel : MonoBehaviour {
 				+ "&time=" + t
 				+ "&offset=" + currentOffset;
 
-			WWW uurl = new WWW (url);
-			StartCoroutine (loadData (uurl));
+			WWW request = new WWW (url);
+			StartCoroutine (loadData (request));
 
 		} else {
 			resultViewButton.interactable = false;
 			resultLoadingPanel.SetActive (true);
 
-			string trueDate = resultCalendar.date;
+			string resultDate = resultCalendar.date;
 
 			resultCalendar.transform.GetChild(0).gameObject.SetActive(false);
 
@@ -1191,13 +1188,13 @@ public class InfoPanel : MonoBehaviour {
 			string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName 
 				+ "&game=" + currentGameID 
 				+ "&gametype=" + UIManager.Instance.gameTimerIndex
-				+ "&fromDate=" + trueDate 
-				+ "&toDate=" + trueDate
+				+ "&fromDate=" + resultDate 
+				+ "&toDate=" + resultDate
 				+ "&time=" + t
 				+ "&offset=" + currentOffset;
 
-			WWW uurl = new WWW (url);
-			StartCoroutine (loadResult (uurl));
+			WWW request = new WWW (url);
+			StartCoroutine (loadResult (request));
 
 		}
 	}
@@ -1232,8 +1229,8 @@ public class InfoPanel : MonoBehaviour {
             + "&time=" + t
             + "&offset=" + currentOffset;
 
-        WWW uurl = new WWW(url);
-        StartCoroutine(loadUnclaimedData(uurl));
+        WWW request = new WWW(url);
+        StartCoroutine(loadUnclaimedData(request));
     }
 
 	/// <summary>
@@ -1282,16 +1279,6 @@ public class InfoPanel : MonoBehaviour {
 			string LN = (string)results[count]["luckyNo"];
 			
 			int PSV = (int)results[count]["bonusSpinVal"];
-
-			string bunusVal;
-			if (PSV == 1)
-			{
-				bunusVal = "N";
-			}
-			else
-			{
-				bunusVal = PSV + "X";
-			}
 
 			ResultHistory result = new ResultHistory (drawTime, LN, PSV);
 
@@ -1370,8 +1357,8 @@ public class InfoPanel : MonoBehaviour {
             + "&time=" + t
             + "&offset=" + currentOffset;
 
-		WWW uurl = new WWW (url);
-		StartCoroutine (loadResult (uurl));
+		WWW request = new WWW (url);
+		StartCoroutine (loadResult (request));
 
 		payBtn.GetComponent<Image> ().sprite = TabNormalSprite;
 		rulesBtn.GetComponent<Image> ().sprite = TabNormalSprite;
@@ -1397,13 +1384,9 @@ public class InfoPanel : MonoBehaviour {
 				if (game.ticketId == int.Parse (selectedTicket)) {
 					if (game.gameId != gc.spinID) {
 						if (game.winChips > 0 && !game.claimed && !game.cancelled) {
-							string tckID = game.ticketId.ToString();
-
 							SFSObject o = new SFSObject ();
 							o.PutUtfString ("cmd", "claim_ticket");
-							// The id goes to the server as a long. The int to string to Int64
-							// round trip keeps the value unchanged.
-							o.PutLong ("ticket_id", System.Convert.ToInt64 (tckID));
+							o.PutLong ("ticket_id", game.ticketId);
                             
                             SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", o);                    
 						} else {
@@ -1472,14 +1455,10 @@ public class InfoPanel : MonoBehaviour {
 		if (selectedTicket != string.Empty && selectedTicket != null) {
 			SFSObject o = new SFSObject ();
 
-			GameController gc = GameController.Instance;
 			foreach (GameHistory game in GameController.Instance.gameHistory) {
 				if (game.ticketId == int.Parse (selectedTicket)) {
 					if (game.gameId == GameController.Instance.spinID) {
-						// The ticket id's own string always parses, so this simply widens it to
-						// the long the delete request needs.
-						long.TryParse (game.ticketId.ToString (), out ticketID);
-						o.PutLong ("ticket_id", ticketID);
+						o.PutLong ("ticket_id", game.ticketId);
 						o.PutUtfString("cmd", "delete");
 						SFSConnect.Instance.SendExtensionRequest ("PRINTER_DELETE", o);
 					} else {
@@ -1510,8 +1489,8 @@ public class InfoPanel : MonoBehaviour {
 	/// here is lowered in OnCloseInfoDialog.
 	/// </summary>
 	public void OnInfoPressed () {
-        // Turns the show-all toggle off in the UI; OnHistoryPressed then sets it back from
-        // showAllHistory.
+        // Turns show-all off (the toggle's AllHistory listener also clears showAllHistory); RT1
+        // turns it back on below.
         allHistory.isOn = false;
         ReportBtn.interactable = true;
 
@@ -1656,8 +1635,8 @@ public class InfoPanel : MonoBehaviour {
 		PopulateResultHistory (resulthistory);
 	}
 
-	private void ClearResultHistory (GameObject resultConstant) {
-		foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0)) {
+	private void ClearResultHistory (GameObject resultContainer) {
+		foreach (Transform child in resultContainer.transform.GetChild(0).GetChild(0)) {
 			Destroy (child.gameObject);
 		}
 	}
@@ -2127,7 +2106,7 @@ public class InfoPanel : MonoBehaviour {
 	/// </summary>
 	void PopulateGameHistory (List<GameHistory> gameHistoryList) {
 		int count = 0;
-		int number = 0;
+		int endPoints = 0;
 
 		playTotal = 0;
 		wonTotal = 0;
@@ -2210,9 +2189,9 @@ public class InfoPanel : MonoBehaviour {
 					}
 
                     if (!game.cancelled) {
-                        number = game.playedChips - game.winChips;
-                        endPTotal = endPTotal + number;
-                        item.transform.Find ("EndPTxt").GetComponent<Text> ().text = number.ToString();
+                        endPoints = game.playedChips - game.winChips;
+                        endPTotal = endPTotal + endPoints;
+                        item.transform.Find ("EndPTxt").GetComponent<Text> ().text = endPoints.ToString();
 
                         if (game.winChips == 0) {
                             item.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
@@ -2369,7 +2348,7 @@ public class InfoPanel : MonoBehaviour {
     void PopulateUnclaimTickets(List<GameHistory> gameHistoryList)
     {
         int count = 0;
-        int number = 0;
+        int endPoints = 0;
 
         playTotal = 0;
         wonTotal = 0;
@@ -2451,9 +2430,9 @@ public class InfoPanel : MonoBehaviour {
 
                     if (!game.cancelled)
                     {
-                        number = game.playedChips - game.winChips;
-                        endPTotal = endPTotal + number;
-                        item.transform.Find("EndPTxt").GetComponent<Text>().text = number.ToString();
+                        endPoints = game.playedChips - game.winChips;
+                        endPTotal = endPTotal + endPoints;
+                        item.transform.Find("EndPTxt").GetComponent<Text>().text = endPoints.ToString();
 
                         if (game.winChips == 0)
                         {
@@ -2789,7 +2768,7 @@ public class InfoPanel : MonoBehaviour {
         if (data != string.Empty)
         {
             // "0" is Andar and any other first character Bahar.
-            string porr = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
+            string side = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
 
             // A four-character code uses three characters for the card, so two-digit ranks keep
             // both digits.
@@ -2801,7 +2780,7 @@ public class InfoPanel : MonoBehaviour {
 
             string cardFaceValue = ResultProcess52CTxt(subString);
 
-            newString = cardFaceValue + " " + porr;
+            newString = cardFaceValue + " " + side;
         }
 
         return newString;
@@ -2813,14 +2792,14 @@ public class InfoPanel : MonoBehaviour {
         string subString = string.Empty;
 
         // The first character is the suit; a three-character code has a two-digit rank.
-        string A = data.Substring(0, 1);
-        string B = data.Substring(1, 1);
+        string suitVal = data.Substring(0, 1);
+        string cardVal = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            B = data.Substring(1, 2);
+            cardVal = data.Substring(1, 2);
         }
 
-        switch (A)
+        switch (suitVal)
         {
             case "0": newString = "H"; break;
             case "1": newString = "S"; break;
@@ -2829,7 +2808,7 @@ public class InfoPanel : MonoBehaviour {
         }
         // Ranks here are 1-based: "05" becomes "H5" and "313" becomes "CK". ResultProcessABC_CTxt
         // uses a 0-based table for the same digits, so the two must not be swapped.
-        switch (B)
+        switch (cardVal)
         {
             case "1": subString = "A"; break;
             case "2": subString = "2"; break;
@@ -2858,7 +2837,7 @@ public class InfoPanel : MonoBehaviour {
 
         if (data != string.Empty)
         {
-            string porr = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
+            string side = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
 
             string subString = data.Substring(1, 2);
             if (data.Length == 4)
@@ -2868,7 +2847,7 @@ public class InfoPanel : MonoBehaviour {
 
             string cardFaceValue = ResultProcessABC_CTxt(subString);
 
-            newString = cardFaceValue + " " + porr;
+            newString = cardFaceValue + " " + side;
         }
         return newString;
     }
@@ -2879,14 +2858,14 @@ public class InfoPanel : MonoBehaviour {
         string subString = string.Empty;
 
         // Same layout as ResultProcess52CTxt; only the rank table differs.
-        string A = data.Substring(0, 1);
-        string B = data.Substring(1, 1);
+        string suitVal = data.Substring(0, 1);
+        string cardVal = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            B = data.Substring(1, 2);
+            cardVal = data.Substring(1, 2);
         }
         
-        switch (A)
+        switch (suitVal)
         {
             case "0": newString = "H"; break;
             case "1": newString = "S"; break;
@@ -2895,7 +2874,7 @@ public class InfoPanel : MonoBehaviour {
         }
         // 0-based rank table: "00" becomes "HA" and "312" becomes "CK". The same digits read
         // through ResultProcess52CTxt would give a rank one lower.
-        switch (B)
+        switch (cardVal)
         {
             case "0": subString = "A"; break;
             case "1": subString = "2"; break;
@@ -3166,11 +3145,9 @@ public class InfoPanel : MonoBehaviour {
     /// </summary>
     public string timeTxtDivider(string data)
     {
-        string tempString = data;
-        string fString = tempString.Substring(0, 9);
-        string sString = tempString.Substring(10, 5);
-        tempString = fString + "\n" + sString;
-        return tempString;
+        string fString = data.Substring(0, 9);
+        string sString = data.Substring(10, 5);
+        return fString + "\n" + sString;
     }
 
     /// <summary>
@@ -3343,8 +3320,8 @@ public class InfoPanel : MonoBehaviour {
 
 		Debug.Log(url);
 
-		WWW uurl = new WWW (url);
-		StartCoroutine(LoadSummaryData (uurl));
+		WWW request = new WWW (url);
+		StartCoroutine(LoadSummaryData (request));
 
 		summaryPageControl.blocker.SetActive (true);
 	}
@@ -3387,9 +3364,9 @@ public class InfoPanel : MonoBehaviour {
 			+ "&time=" + t
 			+ "&offset=" + currentOffset;
 
-		WWW uurl = new WWW (url);
+		WWW request = new WWW (url);
 		gameObject.SetActive (true);
-		StartCoroutine(LoadSummaryData (uurl));
+		StartCoroutine(LoadSummaryData (request));
 	}
 
 	/// <summary>
@@ -3565,7 +3542,7 @@ public class InfoPanel : MonoBehaviour {
 	void PopulateSummary (List<GameHistory> gameHistoryList) 
 	{
 		int count = 0;
-		int number = 0;
+		int endPoints = 0;
 
 		playTotal = 0;
 		wonTotal = 0;
@@ -3605,8 +3582,8 @@ public class InfoPanel : MonoBehaviour {
 				
 				if (!game.cancelled)
 				{
-					number = game.playedChips-game.winChips;
-					endPTotal = endPTotal + number;
+					endPoints = game.playedChips-game.winChips;
+					endPTotal = endPTotal + endPoints;
 				}
 
                 // Summary rows can come from several games, so the result image is chosen by the
