@@ -192,13 +192,13 @@ public class InfoPanelNormal : MonoBehaviour
             }
         }
 
-        string une = "https://cp.elveren.example/pelnetia/gameHistoryREST/index?username=" +
+        string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/index?username=" +
                      GameController.Instance.userName + "&gameName=" +
                      currentGameID + "&gametype=" +
                      UIManager.Instance.gameTimerIndex+ "&fromDate=" + fromdate + "&toDate=" +
                      toDate + "&offset=" + currentOffset  ;
-        Debug.Log(une);
-        WWW r = new WWW(une);
+        Debug.Log(url);
+        WWW r = new WWW(url);
         StartCoroutine(loadData(r));
         // The blocker stays up until loadData finishes and turns it off.
         historyPageControl.blocker.SetActive(true);
@@ -236,12 +236,12 @@ public class InfoPanelNormal : MonoBehaviour
         string myresultdate = resultCalendar.date;
 
 
-        string ur7e = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" +
+        string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" +
                       currentGameID +
                        "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + myresultdate + "&toDate=" + myresultdate +
                       "&time=" + now + "&offset=" + currentOffset;
-        Debug.Log(ur7e);
-        WWW o = new WWW(ur7e);
+        Debug.Log(url);
+        WWW o = new WWW(url);
         StartCoroutine(loadResult(o));
         resultPageControl.blocker.SetActive(true);
     }
@@ -281,7 +281,7 @@ public class InfoPanelNormal : MonoBehaviour
     {
         if (buttonBG)
         {
-            buttonBG.transform.localPosition = new Vector3(reportBtn.transform.localPosition.x, -3.999988f, 0f);
+            buttonBG.localPosition = new Vector3(reportBtn.transform.localPosition.x, -3.999988f, 0f);
         }
         reportPanel.GetComponent<ReportNormal>().OnReportPressed();
         rulesBtn.GetComponent<Image>().sprite = normalSprite;
@@ -357,9 +357,9 @@ public class InfoPanelNormal : MonoBehaviour
             string spinTime = (string)historData[a]["spinTime"];
             int ticketID =(int) historData[a]["ticketId"];
 
-            List<GameUtil.Bets> d = new List<GameUtil.Bets>();
-            List<GameUtil.Bets> f = new List<GameUtil.Bets>();
-            List<GameUtil.Bets> g = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> singleBets = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> doubleBets = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> tripleBets = new List<GameUtil.Bets>();
 
             string gameid = gameIdd.ToString();
             // The game code is inserted between the two halves of the numeric id. With an odd
@@ -412,30 +412,30 @@ public class InfoPanelNormal : MonoBehaviour
                 // any other length is dropped and never reaches the details view.
                 if (seatno.Length == 1)
                 {
-                    d.Add(bet);
+                    singleBets.Add(bet);
                 }
                 else if (seatno.Length == 2)
                 {
-                    f.Add(bet);
+                    doubleBets.Add(bet);
                 }
                 else if (seatno.Length == 3)
                 {
-                    g.Add(bet);
+                    tripleBets.Add(bet);
                 }
             }
 
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.Substring(0,1).CompareTo(y.seatNo.Substring(0, 1)); });
-                    f.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    g.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    singleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.Substring(0,1).CompareTo(y.seatNo.Substring(0, 1)); });
+                    doubleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    tripleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     break;
                 default:
                     // Seats are compared as strings, not numbers, so "10" sorts before "9".
-                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    f.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    g.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    singleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    doubleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    tripleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     break;
             }
             List<GameUtil.GroupBets> groupB = new List<GameUtil.GroupBets>();
@@ -453,7 +453,7 @@ public class InfoPanelNormal : MonoBehaviour
             }
 
 
-            GameUtil.GameHistory ticket = new GameUtil.GameHistory(playedChips, wonChips, gameid, PSV,LN, d, f, g,
+            GameUtil.GameHistory ticket = new GameUtil.GameHistory(playedChips, wonChips, gameid, PSV,LN, singleBets, doubleBets, tripleBets,
                 groupB, spoint, ePoint, ticketTime, spinTime,ticketID);
             GameController.Instance.gameHistory.Add(ticket);
         }
@@ -503,7 +503,7 @@ public class InfoPanelNormal : MonoBehaviour
 
         if (buttonBG)
         {
-            buttonBG.transform.localPosition = new Vector3(historyBtn.transform.localPosition.x, -3.999988f, 0f);
+            buttonBG.localPosition = new Vector3(historyBtn.transform.localPosition.x, -3.999988f, 0f);
         }
 
         reportBtn.interactable = true;
@@ -535,13 +535,13 @@ public class InfoPanelNormal : MonoBehaviour
         gameObject.SetActive(true);
         TabsActivate(false, false, true, false, false, false);
 
-        string une = "https://cp.elveren.example/pelnetia/gameHistoryREST/index?username=" +
+        string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/index?username=" +
                      GameController.Instance.userName + "&gameName=" +
                      currentGameID + "&gametype=" +
                      UIManager.Instance.gameTimerIndex + "&fromDate=" + fromdate + "&toDate=" +
                      todate + "&offset=" + currentOffset;
 
-        WWW r = new WWW(une);
+        WWW r = new WWW(url);
         StartCoroutine(loadData(r));
     }
 
@@ -561,8 +561,8 @@ public class InfoPanelNormal : MonoBehaviour
         string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff",
             System.Globalization.CultureInfo.InvariantCulture);
 
-        string ur7e = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + myresultdate + "&toDate=" + myresultdate + "&time=" + now + "&offset=" + currentOffset;
-        WWW o = new WWW(ur7e);
+        string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" + currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + myresultdate + "&toDate=" + myresultdate + "&time=" + now + "&offset=" + currentOffset;
+        WWW o = new WWW(url);
         StartCoroutine(loadResult(o));
     }
 
@@ -642,7 +642,7 @@ public class InfoPanelNormal : MonoBehaviour
     {
         if (buttonBG)
         {
-            buttonBG.transform.localPosition = new Vector3(resultBtn.transform.localPosition.x, -3.999988f, 0f);
+            buttonBG.localPosition = new Vector3(resultBtn.transform.localPosition.x, -3.999988f, 0f);
         }
         // The calendar is reset before the first load, and the view button stays disabled until
         // loadResult turns it back on.
@@ -657,9 +657,9 @@ public class InfoPanelNormal : MonoBehaviour
         currentOffset = 0;
         currentpageNumber = 1;
         // This first load sends no fromDate or toDate, only the current UTC time and offset 0.
-        string ur80e = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" +
+        string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=" +
                        currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex + "&time=" + now + "&offset=" + currentOffset;
-        WWW o = new WWW(ur80e);
+        WWW o = new WWW(url);
         StartCoroutine(loadResult(o));
         reportBtn.GetComponent<Image>().sprite = normalSprite;
         summaryBtn.GetComponent<Image>().sprite = normalSprite;
@@ -698,8 +698,8 @@ public class InfoPanelNormal : MonoBehaviour
         //details panel
         betDetailsTab.SetActive(true);
         ClearGameHistory(betDetailsConstant);
-        // b counts rows across all the bet lists, so each list continues below the previous one.
-        int b = 0;
+        // rowIndex counts rows across all the bet lists, so each list continues below the previous one.
+        int rowIndex = 0;
         // The row step is the item prefab height plus 10. The content height set at the end is
         // that step times the number of rows.
         Vector2 cont = new Vector2(betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, BetDetailsItem.GetComponent<RectTransform>().sizeDelta.y + 10);
@@ -740,8 +740,8 @@ public class InfoPanelNormal : MonoBehaviour
             // Rows step down by item height plus 10 after a 20 offset. With a 40-high item, row 0
             // sits at -20 and row 2 at -120.
             bets.transform.localPosition =
-                new Vector3(322f,-(b * bets.GetComponent<RectTransform>().sizeDelta.y + b*10+20), 0f);
-            b++;
+                new Vector3(322f,-(rowIndex * bets.GetComponent<RectTransform>().sizeDelta.y + rowIndex*10+20), 0f);
+            rowIndex++;
             switch (UIManager.Instance.gameType)
             {
                 case GameType.LC12_2:
@@ -812,8 +812,8 @@ public class InfoPanelNormal : MonoBehaviour
 
             bets.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             bets.transform.localPosition =
-                new Vector3(322f, -(b * bets.GetComponent<RectTransform>().sizeDelta.y + b * 10 + 20), 0f);
-            b++;
+                new Vector3(322f, -(rowIndex * bets.GetComponent<RectTransform>().sizeDelta.y + rowIndex * 10 + 20), 0f);
+            rowIndex++;
             switch (UIManager.Instance.gameType)
             {
                 case GameType.LC12_2:
@@ -850,8 +850,8 @@ public class InfoPanelNormal : MonoBehaviour
 
             bets.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             bets.transform.localPosition =
-                new Vector3(322f, -(b * bets.GetComponent<RectTransform>().sizeDelta.y + b*10+20), 0f);
-            b++;
+                new Vector3(322f, -(rowIndex * bets.GetComponent<RectTransform>().sizeDelta.y + rowIndex*10+20), 0f);
+            rowIndex++;
         }
         // These sorts reorder the GroupBs list stored in GameController's history, so the new
         // order stays for later views of the same entry.
@@ -916,8 +916,8 @@ public class InfoPanelNormal : MonoBehaviour
 
             bets.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             bets.transform.localPosition =
-                new Vector3(322f, -(b * bets.GetComponent<RectTransform>().sizeDelta.y + b*10+20), 0f);
-            b++;
+                new Vector3(322f, -(rowIndex * bets.GetComponent<RectTransform>().sizeDelta.y + rowIndex*10+20), 0f);
+            rowIndex++;
         }
 
         // The content height is the row step times the row count; for example, 5 rows of 40-high
@@ -989,11 +989,11 @@ public class InfoPanelNormal : MonoBehaviour
         PopulateResultHistory(resulthistory);
     }
 
-    void ClearResultHistory(GameObject resultConstant)
+    void ClearResultHistory(GameObject resultContainer)
     {
         // Destroy takes effect at the end of the frame, so looping over the children while
         // destroying them visits every one. They remain in the hierarchy until then.
-        foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform child in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(child.gameObject);
         }
@@ -1004,8 +1004,7 @@ public class InfoPanelNormal : MonoBehaviour
         ClearGameHistory(gameHistoryCont);
         detailsBtn.interactable = false;
 
-        GameController c = GameController.Instance;
-        PopulateGameHistory(c.gameHistory);
+        PopulateGameHistory(GameController.Instance.gameHistory);
     }
 
     void ClearGameHistory(GameObject gameHistoryContainer)
@@ -1079,8 +1078,8 @@ public class InfoPanelNormal : MonoBehaviour
         endPTotal = 0;
         Vector2 cont = new Vector2(gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta.x, 50f);
         Debug.Log("count: "+gameHistoryList.Count);
-        // The content height is 50 × count + count × 10, the rows' step of 60 per entry, so 4
-        // entries give 240.
+        // The content height is 50 × count + count × 10, 60 per entry (a 50-high row and the rows'
+        // gap of 10), so 4 entries give 240.
         gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta =
             new Vector2(cont.x, cont.y * gameHistoryList.Count+gameHistoryList.Count*10);
         foreach (GameUtil.GameHistory r in gameHistoryList)
@@ -1095,7 +1094,7 @@ public class InfoPanelNormal : MonoBehaviour
                 case GameType.HR1:
                     // HR1 results are parsed as int, which drops leading zeros, so "07" shows as
                     // 7.
-                    rs.resultTxt.GetComponent<Text>().text = int.Parse(r.luckyNo).ToString();
+                    rs.resultTxt.text = int.Parse(r.luckyNo).ToString();
                     rs.resultTxt.transform.GetChild(0).GetComponent<Image>().enabled = false;
                     rs.resultTxt.transform.GetChild(1).GetComponent<Text>().enabled = false;
                     break;
@@ -1146,18 +1145,18 @@ public class InfoPanelNormal : MonoBehaviour
                     rs.resultTxt.transform.GetChild(1).GetComponent<Text>().text = r.bonusSpinVal == 1 ? string.Empty : "-" + r.bonusSpinVal + "X";
                     break;
                 default:
-                    rs.resultTxt.GetComponent<Text>().text = r.luckyNo.ToString();
+                    rs.resultTxt.text = r.luckyNo;
                     rs.resultTxt.transform.GetChild(0).GetComponent<Image>().enabled = false;
                     rs.resultTxt.transform.GetChild(1).GetComponent<Text>().enabled = false;
                     break;
             }
 
-            // gg is chips played minus chips won. 100 played and 30 won add 70 to endPTotal, and a
-            // win larger than the stake adds a negative amount.
-            int gg = r.playedChips - r.winChips;
+            // endPoints is chips played minus chips won. 100 played and 30 won add 70 to endPTotal,
+            // and a win larger than the stake adds a negative amount.
+            int endPoints = r.playedChips - r.winChips;
             playTotal += r.playedChips;
             wonTotal += r.winChips;
-            endPTotal += gg;
+            endPTotal += endPoints;
             // Each row is a new instance, so the handler is attached once per row. The previous
             // rows were destroyed by ClearGameHistory before this runs.
             rs.historyClicked += GHClicked;
@@ -1187,7 +1186,7 @@ public class InfoPanelNormal : MonoBehaviour
         {
             GameObject item = Instantiate(resultPrefab);
             item.transform.SetParent(resultCont.transform.GetChild(0).GetChild(0), false);
-            item.transform.Find("Time").GetComponent<Text>().text = r.date.ToString();
+            item.transform.Find("Time").GetComponent<Text>().text = r.date;
             int powerVal = r.lucky;
             // The bonus marker is shown only when playerBonus is on and the value is above 1.
             if (GameController.Instance.playerBonus)
@@ -1303,17 +1302,17 @@ public class InfoPanelNormal : MonoBehaviour
         {
             // The first digit picks the side: 0 is Andar and any other digit is Bahar. A
             // four-character code keeps three card characters, otherwise two.
-            string typeId = int.Parse(data.Substring(0, 1)) == 0 ? "Andar" : "Bahar";
-            string n = data.Substring(1, 2);
+            string side = int.Parse(data.Substring(0, 1)) == 0 ? "Andar" : "Bahar";
+            string card = data.Substring(1, 2);
             if (data.Length == 4)
             {
-                n = data.Substring(1, 3);
+                card = data.Substring(1, 3);
             }
 
             // For example, "1012" gives card "012". ResultProcess52CTxt reads that as suit 0 and
             // rank 12, so the label is "HQ Bahar".
-            string resResult = ResultProcess52CTxt(n);
-            lastRes = resResult + " " + typeId;
+            string resResult = ResultProcess52CTxt(card);
+            lastRes = resResult + " " + side;
         }
 
         return lastRes;
@@ -1326,14 +1325,14 @@ public class InfoPanelNormal : MonoBehaviour
         // The first character is the suit (0 H, 1 S, 2 D, 3 C) and the rest is the rank, two
         // digits when the code has three characters. Ranks here are 1-based: 1 is A, 11 is J and
         // 13 is K, so "313" gives "CK". A rank of 0 yields the suit alone.
-        string n = data.Substring(0, 1);
-        string s = data.Substring(1, 1);
+        string suit = data.Substring(0, 1);
+        string rank = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            s = data.Substring(1, 2);
+            rank = data.Substring(1, 2);
         }
 
-        switch (n)
+        switch (suit)
         {
             case "0":
                 r1 = "H";
@@ -1349,7 +1348,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (s)
+        switch (rank)
         {
             case "1":
                 r2 = "A";
@@ -1483,9 +1482,9 @@ public class InfoPanelNormal : MonoBehaviour
             // In these codes the first character is the rank and the second the suit, the reverse
             // of the 52-card codes. Ranks run 0 A, 1 K, 2 Q, 3 J, 4 10, 5 9, so "42" gives the
             // sprite "D10".
-            string n = data.Substring(1, 1);
-            string s = data.Substring(0, 1);
-            switch (n)
+            string suit = data.Substring(1, 1);
+            string rank = data.Substring(0, 1);
+            switch (suit)
             {
                 case "0":
                     r1 = "H";
@@ -1501,7 +1500,7 @@ public class InfoPanelNormal : MonoBehaviour
                     break;
             }
 
-            switch (s)
+            switch (rank)
             {
                 case "0":
                     r2 = "A";
@@ -1613,9 +1612,9 @@ public class InfoPanelNormal : MonoBehaviour
         if (data != string.Empty)
         {
             // Rank first, suit second, as in the overload above; for example, "03" gives "CA".
-            string n = data.Substring(1, 1);
-            string s = data.Substring(0, 1);
-            switch (n)
+            string suit = data.Substring(1, 1);
+            string rank = data.Substring(0, 1);
+            switch (suit)
             {
                 case "0":
                     r1 = "H";
@@ -1631,7 +1630,7 @@ public class InfoPanelNormal : MonoBehaviour
                     break;
             }
 
-            switch (s)
+            switch (rank)
             {
                 case "0":
                     r2 = "A";
@@ -1672,14 +1671,14 @@ public class InfoPanelNormal : MonoBehaviour
         string r2 = string.Empty;
         // Ranks here are 0-based: 0 is A, 9 is 10 and 12 is K. So "310" gives "CJ" and "09" gives
         // "H10". ResultProcess52CTxt reads the same layout as 1-based.
-        string n = data.Substring(0, 1);
-        string s = data.Substring(1, 1);
+        string suit = data.Substring(0, 1);
+        string rank = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            s = data.Substring(1, 2);
+            rank = data.Substring(1, 2);
         }
 
-        switch (n)
+        switch (suit)
         {
             case "0":
                 r1 = "H";
@@ -1695,7 +1694,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (s)
+        switch (rank)
         {
             case "0":
                 r2 = "A";
@@ -1757,25 +1756,25 @@ public class InfoPanelNormal : MonoBehaviour
             // The seat list is compared with every active GroupButtonAB in the scene, so the
             // betting board must be loaded for any label to come back. A button matches when it
             // has the same count of seats and none outside the list.
-            string[] e = data.Split(',');
+            string[] seats = data.Split(',');
 
-            GroupButtonAB[] t = FindObjectsOfType<GroupButtonAB>();
-            foreach (GroupButtonAB g in t)
+            GroupButtonAB[] buttons = FindObjectsOfType<GroupButtonAB>();
+            foreach (GroupButtonAB button in buttons)
             {
                 // Matching does not stop at the first hit, so a later matching button overwrites
                 // an earlier label.
-                if (g.connectButtons.Length == e.Length)
+                if (button.connectButtons.Length == seats.Length)
                 {
-                    string[] am = g.connectButtons.Except(e).ToArray();
-                    if (am.Length == 0)
+                    string[] extraSeats = button.connectButtons.Except(seats).ToArray();
+                    if (extraSeats.Length == 0)
                     {
-                        switch (g._groupBetTypes)
+                        switch (button._groupBetTypes)
                         {
                             case GroupButtonAB.GroupBetType.SINGLE:
-                                switch (g.name)
+                                switch (button.name)
                                 {
                                     default:
-                                        lastRes = g.name;
+                                        lastRes = button.name;
                                         break;
                                     case "1":
                                         lastRes = "A";
@@ -1854,17 +1853,17 @@ public class InfoPanelNormal : MonoBehaviour
         switch (groupID)
         {
             default:
-                string[] e = seatNo.Split(',');
+                string[] seats = seatNo.Split(',');
 
-                for(int e1=0;e1<e.Length;e1++)
+                for(int i=0;i<seats.Length;i++)
                 {
                     // Seat 37 is shown as 00 anywhere in a comma list, so "0,37" becomes "0,00".
-                    if (e[e1] == "37")
+                    if (seats[i] == "37")
                     {
-                        e[e1] = "00";
+                        seats[i] = "00";
                     }
                 }
-                lastRes = String.Join(",", e);
+                lastRes = String.Join(",", seats);
                 break;
             case "R_GRP1":
                 // For R_GRP1 only a seat that is exactly 37 becomes 00.
@@ -1907,15 +1906,15 @@ public class InfoPanelNormal : MonoBehaviour
         {
             // The side is chosen by comparing the first character as text rather than parsing it.
             // Otherwise this follows ABCResultProcess but passes the card to the 0-based decoder.
-            string typeId = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
-            string n = data.Substring(1, 2);
+            string side = data.Substring(0, 1) == "0" ? "Andar" : "Bahar";
+            string card = data.Substring(1, 2);
             if (data.Length == 4)
             {
-                n = data.Substring(1, 3);
+                card = data.Substring(1, 3);
             }
 
-            string resResult = ResultProcessABC_CTxt(n);
-            lastRes = resResult + " " + typeId;
+            string resResult = ResultProcessABC_CTxt(card);
+            lastRes = resResult + " " + side;
         }
 
         return lastRes;
@@ -1927,14 +1926,14 @@ public class InfoPanelNormal : MonoBehaviour
         string r2 = string.Empty;
         // Same layout and 0-based ranks as ResultProcess52C, so "012" gives "HK". The result is
         // text, not a sprite.
-        string n = data.Substring(0, 1);
-        string s = data.Substring(1, 1);
+        string suit = data.Substring(0, 1);
+        string rank = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            s = data.Substring(1, 2);
+            rank = data.Substring(1, 2);
         }
 
-        switch (n)
+        switch (suit)
         {
             case "0":
                 r1 = "H";
@@ -1950,7 +1949,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (s)
+        switch (rank)
         {
             case "0":
                 r2 = "A";
@@ -2001,11 +2000,11 @@ public class InfoPanelNormal : MonoBehaviour
     }
 
 
-    internal void GHClicked(string a)
+    internal void GHClicked(string rowKey)
     {
         // selectedTicket keeps the key from the clicked row, and DetailsPressed parses it as an
         // index into gameHistory.
-        selectedTicket = a;
+        selectedTicket = rowKey;
         detailsBtn.interactable = true;
     }
 
@@ -2041,13 +2040,13 @@ public class InfoPanelNormal : MonoBehaviour
         // The time parameter here is the same midnight millisecond count as the dates, not the
         // current clock time.
         string now = timeSpan.TotalMilliseconds.ToString("####");
-        string une = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" +
+        string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" +
                      GameController.Instance.userName + "&game=" +
                      currentGameID +
                      "&gametype=" + UIManager.Instance.gameTimerIndex + "&fromDate=" + fromdate + "&toDate=" + toDate +
                      "&time=" + now + "&offset=" + currentOffset;
-        Debug.Log(une);
-        WWW r = new WWW(une);
+        Debug.Log(url);
+        WWW r = new WWW(url);
         StartCoroutine(LoadSummaryData(r));
         summaryPageControl.blocker.SetActive(true);
     }
@@ -2074,12 +2073,12 @@ public class InfoPanelNormal : MonoBehaviour
         summaryLoadingPanel.SetActive(true);
 
         string now = timeSpan.TotalMilliseconds.ToString("####");
-        string une = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" +
+        string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" +
                      GameController.Instance.userName + "&game=" +
                      currentGameID + "&gametype=" + UIManager.Instance.gameTimerIndex +
                      "&fromDate=" + fromdate + "&toDate=" + todate +
                      "&time=" + now + "&offset=" + currentOffset;
-        WWW r = new WWW(une);
+        WWW r = new WWW(url);
         // Activated before StartCoroutine, because Unity starts coroutines only on active objects.
         gameObject.SetActive(true);
         StartCoroutine(LoadSummaryData(r));
@@ -2152,9 +2151,9 @@ public class InfoPanelNormal : MonoBehaviour
             int sPoint = (int) (double) historData[a]["startChips"];
             int ePoint = (int) (double) historData[a]["endChips"];
 
-            List<GameUtil.Bets> d = new List<GameUtil.Bets>();
-            List<GameUtil.Bets> f = new List<GameUtil.Bets>();
-            List<GameUtil.Bets> g = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> singleBets = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> doubleBets = new List<GameUtil.Bets>();
+            List<GameUtil.Bets> tripleBets = new List<GameUtil.Bets>();
 
             // Summary ids keep the plain number; no game code is inserted as in the history tab.
             string gameid = gameIdd.ToString();
@@ -2162,17 +2161,17 @@ public class InfoPanelNormal : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 case GameType.AB1:
-                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) =>
+                    singleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) =>
                     {
                         return x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1));
                     });
-                    f.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    g.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    doubleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    tripleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     break;
                 default:
-                    d.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    f.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
-                    g.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    singleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    doubleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
+                    tripleBets.Sort((GameUtil.Bets x, GameUtil.Bets y) => { return x.seatNo.CompareTo(y.seatNo); });
                     break;
             }
 
@@ -2180,8 +2179,8 @@ public class InfoPanelNormal : MonoBehaviour
             List<GameUtil.GroupBets> groupB = new List<GameUtil.GroupBets>();
 
 
-            GameUtil.GameHistory ticket = new GameUtil.GameHistory(gameid, playedChips, wonChips, claimedd, tId, d, f,
-                g, LN, PSV, drawTime, ticketTime, canceled, comm,groupB, hasBonus, sPoint, ePoint, deviceType, timerType, gameName);
+            GameUtil.GameHistory ticket = new GameUtil.GameHistory(gameid, playedChips, wonChips, claimedd, tId, singleBets, doubleBets,
+                tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm,groupB, hasBonus, sPoint, ePoint, deviceType, timerType, gameName);
             GameController.Instance.gameHistory.Add(ticket);
         }
 
@@ -2229,7 +2228,7 @@ public class InfoPanelNormal : MonoBehaviour
     void PopulateSummary(List<GameUtil.GameHistory> gameHistoryList)
     {
         int i = 0;
-        int gg = 0;
+        int endPoints = 0;
         playTotal = 0;
         wonTotal = 0;
         endPTotal = 0;
@@ -2238,7 +2237,7 @@ public class InfoPanelNormal : MonoBehaviour
         summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta =
             new Vector2(cont.x, cont.y * gameHistoryList.Count);
         summaryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0f,0f,0f);
-        Aptitude.GameController v = Aptitude.GameController.Instance;
+        GameController controller = GameController.Instance;
         foreach (GameUtil.GameHistory r in gameHistoryList)
         {
             GameObject item = Instantiate(summaryPrefab);
@@ -2246,11 +2245,11 @@ public class InfoPanelNormal : MonoBehaviour
 
             #region gameCalculation
 
-            string gt=string.Empty;
-            Sprite rg=null;
+            string resultText=string.Empty;
+            Sprite resultSprite=null;
             // Entries whose gameId equals spinID add nothing to the totals and get no result text
             // or sprite.
-            if (r.gameId == v.spinID)
+            if (r.gameId == controller.spinID)
             {
             }
             else
@@ -2269,53 +2268,53 @@ public class InfoPanelNormal : MonoBehaviour
 
                 if (!r.cancelled)
                 {
-                    gg = r.playedChips - r.winChips;
-                    endPTotal = endPTotal + gg;
+                    endPoints = r.playedChips - r.winChips;
+                    endPTotal = endPTotal + endPoints;
                 }
                 switch (r.gameName)
                 {
                     // Unlisted game names show luckyNo as text. The listed card games show a
                     // sprite and leave the text empty. Names must match exactly, including case.
                     default:
-                        gt = r.luckyNo;
+                        resultText = r.luckyNo;
                         break;
                     case "ANDHAR BAHAR TIMER":
                     case "ANDHAR BAHAR MOBILE TIMER":
-                        rg = ABC_CResultProcess(r.luckyNo);
+                        resultSprite = ABC_CResultProcess(r.luckyNo);
                         break;
                     case "ANDAR BAHAR CLASSIC TIMER":
                     case "ANDAR BAHAR CLASSIC MOBILE TIMER":
-                        rg = ABC_CResultProcess(r.luckyNo);
+                        resultSprite = ABC_CResultProcess(r.luckyNo);
                         break;
                     case "JEETO JOKER TIMER":
                     case "JEETO JOKER MOBILE TIMER":
-                        rg = JJResultProcess(r.luckyNo,GameType.JJ1);
+                        resultSprite = JJResultProcess(r.luckyNo,GameType.JJ1);
                         break;
                     case "16 CARDS TIMER":
                     case "16 CARDS MOBILE TIMER":
-                        rg = JJResultProcess(r.luckyNo, GameType.SC1);
+                        resultSprite = JJResultProcess(r.luckyNo, GameType.SC1);
                         break;
                     case "24 CARDS TIMER":
                     case "24 CARDS MOBILE TIMER":
-                        rg = ResultProcess24C(r.luckyNo, GameType.TFC1);
+                        resultSprite = ResultProcess24C(r.luckyNo, GameType.TFC1);
                         break;
                     case "20 CARDS TIMER":
                     case "20 CARDS MOBILE TIMER":
-                        rg = ResultProcess24C(r.luckyNo, GameType.TWC1);
+                        resultSprite = ResultProcess24C(r.luckyNo, GameType.TWC1);
                         break;
                     case "52 CARDS TIMER":
                     case "52 CARDS MOBILE TIMER":
-                        rg = ResultProcess52C(r.luckyNo);
+                        resultSprite = ResultProcess52C(r.luckyNo);
                         break;
                     case "RASHI TIMER":
                     case "RASHI MOBILE TIMER":
                         // Rashi numbers are 1-based indexes into resultImagesRashi.
-                        rg = resultImagesRashi[int.Parse(r.luckyNo) - 1];
+                        resultSprite = resultImagesRashi[int.Parse(r.luckyNo) - 1];
                         break;
                 }
             }
             #endregion
-                item.GetComponent<GameSummaryItem>().UpdateData(r,gt,rg);
+                item.GetComponent<GameSummaryItem>().UpdateData(r,resultText,resultSprite);
                 // Items are named by ticketId, and rows outside P and MP devices all have ticket
                 // 0.
                 item.name = r.ticketId+"GS";
