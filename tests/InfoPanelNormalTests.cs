@@ -7,7 +7,7 @@ using Xunit;
 using static PanelSteps;
 
 /// <summary>
-/// Issue 5: the info panel at a normal terminal, through the host's scene and the stand-in server.
+/// The info panel at a normal terminal, through the host's scene and the stand-in server.
 /// </summary>
 public class InfoPanelNormalTests
 {

@@ -9,7 +9,7 @@ using Xunit;
 using static PanelSteps;
 
 /// <summary>
-/// Issue 4: the cashier panel at a printer terminal, through the host's scene and the stand-in server.
+/// The cashier panel at a printer terminal, through the host's scene and the stand-in server.
 /// </summary>
 public class InfoPanelTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 6: menu, audio pop-up, sound, settings and the settings asset, through the host's scene.
+/// Menu, audio pop-up, sound, settings and the settings asset, through the host's scene.
 /// </summary>
 public class MenuTests
 {

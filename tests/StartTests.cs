@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3: start, connect, log in, lobby, enter a game and leave, through the host's scene.
+/// Start, connect, log in, lobby, enter a game and leave, through the host's scene.
 /// </summary>
 public class StartTests
 {
