@@ -278,13 +278,13 @@ public class InfoPanel : MonoBehaviour {
 	{
         historyViewButton.interactable = false;
 
-        DateTime oldDate = new DateTime(1970, 1, 1);
+        DateTime epoch = new DateTime(1970, 1, 1);
 
         // The local calendar date at midnight, measured from 1970-01-01 with no time-zone
         // conversion. TotalMilliseconds is therefore a whole number of days in milliseconds; one
         // day after that base gives 86400000.
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        TimeSpan utcTime = now - oldDate;
+        TimeSpan sinceEpoch = now - epoch;
 
         string fromDateIn = gameHistory0.date;
         string toDateIn = gameHistory1.date;
@@ -311,7 +311,7 @@ public class InfoPanel : MonoBehaviour {
 
         // "####" writes the double as a bare integer with no decimals or group separators, so
         // 86400000.0 becomes "86400000".
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
         
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/index?username=" + GameController.Instance.userName 
@@ -340,10 +340,10 @@ public class InfoPanel : MonoBehaviour {
         resultLoadingPanel.SetActive(true);
         resultViewButton.interactable = false;
 
-        System.DateTime unixTime = new System.DateTime(1970, 1, 1);
+        System.DateTime epoch = new System.DateTime(1970, 1, 1);
 
         System.DateTime now = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
-        System.TimeSpan utcTime = (now - unixTime);
+        System.TimeSpan sinceEpoch = (now - epoch);
 
         string fromDateIn = gameHistory0.date;
         string toDateIn = gameHistory1.date;
@@ -368,7 +368,7 @@ public class InfoPanel : MonoBehaviour {
 			}
 		}
 
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
 
 
         string resultDate = resultCalendar.date;
@@ -400,10 +400,10 @@ public class InfoPanel : MonoBehaviour {
     {
         unclaimedViewButton.interactable = false;
 
-        DateTime oldDate = new DateTime(1970, 1, 1);
+        DateTime epoch = new DateTime(1970, 1, 1);
 
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        TimeSpan utcTime = now - oldDate;
+        TimeSpan sinceEpoch = now - epoch;
 
         string fromDateIn = unclaimed0.date;
         string toDateIn = unclaimed1.date;
@@ -428,7 +428,7 @@ public class InfoPanel : MonoBehaviour {
             }
         }
 
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/unclaimedList?username=" + GameController.Instance.userName
             + "&game=" + currentGameID
@@ -975,10 +975,10 @@ public class InfoPanel : MonoBehaviour {
         ReportBtn.interactable = true;
         unclaimedViewButton.interactable = false;
 
-        DateTime oldDate = new DateTime(1970, 1, 1);
+        DateTime epoch = new DateTime(1970, 1, 1);
 
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        TimeSpan utcTime = now - oldDate;
+        TimeSpan sinceEpoch = now - epoch;
 
         if (UIManager.Instance.claimPrint)
         {unclaimClaimPrintT.isOn = true;}
@@ -993,8 +993,8 @@ public class InfoPanel : MonoBehaviour {
         // The default range is today only, with both ends as today's millisecond count. Calendar
         // dates replace them only when useDate is true. An empty calendar date falls back to today
         // again.
-        string fromDateIn = utcTime.TotalMilliseconds.ToString("####");
-        string toDateIn = utcTime.TotalMilliseconds.ToString("####");
+        string fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
+        string toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
 
         if (useDate)
         {
@@ -1004,12 +1004,12 @@ public class InfoPanel : MonoBehaviour {
         
         if (fromDateIn == string.Empty)
         {
-            fromDateIn = utcTime.TotalMilliseconds.ToString("####");
+            fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
         }
 
         if (toDateIn == string.Empty)
         {
-            toDateIn = utcTime.TotalMilliseconds.ToString("####");
+            toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
         }
 
         Debug.Log(fromDateIn + " " + toDateIn);
@@ -1019,7 +1019,7 @@ public class InfoPanel : MonoBehaviour {
 
         unclaimedLoadingPanel.SetActive(true);
 
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/unclaimedList?username=" + GameController.Instance.userName
             + "&game=" + currentGameID
@@ -1065,10 +1065,10 @@ public class InfoPanel : MonoBehaviour {
         ReportBtn.interactable = true;
         historyViewButton.interactable = false;
 
-        DateTime oldDate = new DateTime(1970, 1, 1);
+        DateTime epoch = new DateTime(1970, 1, 1);
 
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        TimeSpan utcTime = now - oldDate;
+        TimeSpan sinceEpoch = now - epoch;
 
         if (UIManager.Instance.claimPrint)
         {claimPrintT.isOn = true;}
@@ -1080,8 +1080,8 @@ public class InfoPanel : MonoBehaviour {
         else
         {cancelPrintT.isOn = false;}
 
-        string fromDateIn = utcTime.TotalMilliseconds.ToString("####");
-        string toDateIn = utcTime.TotalMilliseconds.ToString("####");
+        string fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
+        string toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
 
         if (useDate)
         {
@@ -1091,12 +1091,12 @@ public class InfoPanel : MonoBehaviour {
         
         if (fromDateIn == string.Empty)
         {
-            fromDateIn = utcTime.TotalMilliseconds.ToString("####");
+            fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
         }
 
         if (toDateIn == string.Empty)
         {
-            toDateIn = utcTime.TotalMilliseconds.ToString("####");
+            toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
         }
 
         // Paging is shared with the other tabs, so it restarts here before the first history
@@ -1106,7 +1106,7 @@ public class InfoPanel : MonoBehaviour {
 
         gameHistoryLoadingPanel.SetActive(true);
 
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
         
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/index?username=" + GameController.Instance.userName
@@ -1153,12 +1153,12 @@ public class InfoPanel : MonoBehaviour {
 			string fromDateIn = gameHistory0.date;
 			string toDateIn = gameHistory1.date;
 			
-			DateTime oldDate = new DateTime (1970, 1, 1);
+			DateTime epoch = new DateTime (1970, 1, 1);
 			
 			DateTime now = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-			TimeSpan utcTime = now - oldDate;
+			TimeSpan sinceEpoch = now - epoch;
 
-			string t = utcTime.TotalMilliseconds.ToString ("####");
+			string t = sinceEpoch.TotalMilliseconds.ToString ("####");
 
 			string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/index?username=" + GameController.Instance.userName 
 				+ "&game=" + currentGameID 
@@ -1179,11 +1179,11 @@ public class InfoPanel : MonoBehaviour {
 
 			resultCalendar.transform.GetChild(0).gameObject.SetActive(false);
 
-			DateTime oldDate = new DateTime (1970, 1, 1);
+			DateTime epoch = new DateTime (1970, 1, 1);
 			DateTime now = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-			TimeSpan utcTime = now - oldDate;
+			TimeSpan sinceEpoch = now - epoch;
 
-			string t = utcTime.TotalMilliseconds.ToString ("####");
+			string t = sinceEpoch.TotalMilliseconds.ToString ("####");
 
 			string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName 
 				+ "&game=" + currentGameID 
@@ -1215,11 +1215,11 @@ public class InfoPanel : MonoBehaviour {
         string fromDateIn = unclaimed0.date;
         string toDateIn = unclaimed1.date;
 
-        DateTime oldDate = new DateTime(1970, 1, 1);
+        DateTime epoch = new DateTime(1970, 1, 1);
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
 
-        TimeSpan utcTime = now - oldDate;
-        string t = utcTime.TotalMilliseconds.ToString("####");
+        TimeSpan sinceEpoch = now - epoch;
+        string t = sinceEpoch.TotalMilliseconds.ToString("####");
 
         string url = "https://cp.elveren.example/pelnetia/printerGameResultREST/unclaimedList?username=" + GameController.Instance.userName
             + "&game=" + currentGameID
@@ -1343,10 +1343,10 @@ public class InfoPanel : MonoBehaviour {
         resultLoadingPanel.SetActive (true);
         TabsActivate(false, false, false, false, true, false, false);
         
-        DateTime oldDate = new DateTime (1970, 1, 1);
+        DateTime epoch = new DateTime (1970, 1, 1);
         DateTime now = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        TimeSpan utcTime = now - oldDate;
-        string t = utcTime.TotalMilliseconds.ToString ("####");
+        TimeSpan sinceEpoch = now - epoch;
+        string t = sinceEpoch.TotalMilliseconds.ToString ("####");
 
         currentOffset = 0;
         currentpageNumber = 1;
@@ -3281,13 +3281,13 @@ public class InfoPanel : MonoBehaviour {
 	/// </summary>
 	public void ChangeSummaryPage(bool increase)
 	{
-		DateTime oldDate = new DateTime(1970, 1, 1);
+		DateTime epoch = new DateTime(1970, 1, 1);
 
 		DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-		TimeSpan utcTime = now - oldDate;
+		TimeSpan sinceEpoch = now - epoch;
 
-		string fromDateIn = utcTime.TotalMilliseconds.ToString("####");
-		string toDateIn = utcTime.TotalMilliseconds.ToString("####");
+		string fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
+		string toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
 
 		Debug.Log (fromDateIn + " " + toDateIn);
 
@@ -3308,7 +3308,7 @@ public class InfoPanel : MonoBehaviour {
 			}
 		}
 
-		string t = utcTime.TotalMilliseconds.ToString ("####");
+		string t = sinceEpoch.TotalMilliseconds.ToString ("####");
 
 		string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" + GameController.Instance.userName
 			+ "&game=" + currentGameID 
@@ -3342,19 +3342,19 @@ public class InfoPanel : MonoBehaviour {
 		ReportBtn.GetComponent<Image> ().sprite = TabNormalSprite;
 		summaryBtn.GetComponent<Image>().sprite = TabPressedSprite;
 
-		DateTime oldDate = new DateTime(1970, 1, 1);
+		DateTime epoch = new DateTime(1970, 1, 1);
 
 		DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-		TimeSpan utcTime = now - oldDate;
+		TimeSpan sinceEpoch = now - epoch;
 
-		string fromDateIn = utcTime.TotalMilliseconds.ToString("####");
-		string toDateIn = utcTime.TotalMilliseconds.ToString("####");
+		string fromDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
+		string toDateIn = sinceEpoch.TotalMilliseconds.ToString("####");
 
 		currentOffset = 0;
 		currentpageNumber = 1;
 
 		summaryLoadingPanel.SetActive(true);
-		string t = utcTime.TotalMilliseconds.ToString("####");
+		string t = sinceEpoch.TotalMilliseconds.ToString("####");
 
 		string url = "https://cp.elveren.example/pelnetia/gameHistoryREST/playerGamesNew?username=" + GameController.Instance.userName
 			+ "&game=" + currentGameID

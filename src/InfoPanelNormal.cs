@@ -163,9 +163,9 @@ public class InfoPanelNormal : MonoBehaviour
         // This is local midnight today counted in milliseconds from 1970-01-01, with no time-zone
         // conversion; one day after that base gives 86400000. The "####" format prints the whole
         // number with no separators. From and to are the same value.
-        var UTC_InitialDateTime = new DateTime(1970, 1, 1);
+        var epoch = new DateTime(1970, 1, 1);
         var Today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        var timeSpan = Today - UTC_InitialDateTime;
+        var timeSpan = Today - epoch;
         var fromdate = timeSpan.TotalMilliseconds.ToString("####");
         var toDate = timeSpan.TotalMilliseconds.ToString("####");
 
@@ -510,9 +510,9 @@ public class InfoPanelNormal : MonoBehaviour
         // Details stays disabled until a history row calls GHClicked.
         detailsBtn.interactable = false;
         gameHistoryloadingPanel.SetActive(true);
-        var UTC_InitialDateTime = new DateTime(1970, 1, 1);
+        var epoch = new DateTime(1970, 1, 1);
         var Today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        var timeSpan = Today - UTC_InitialDateTime;
+        var timeSpan = Today - epoch;
         var fromdate = timeSpan.TotalMilliseconds.ToString("####");
         var todate = timeSpan.TotalMilliseconds.ToString("####");
         // Resetting the offset and page here also resets the counters the result and summary tabs
@@ -2012,9 +2012,9 @@ public class InfoPanelNormal : MonoBehaviour
 
     public void ChangeSummaryPage(bool increase)
     {
-        var UTC_InitialDateTime = new DateTime(1970, 1, 1);
+        var epoch = new DateTime(1970, 1, 1);
         var Today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        var timeSpan = Today - UTC_InitialDateTime;
+        var timeSpan = Today - epoch;
         var fromdate = timeSpan.TotalMilliseconds.ToString("####");
         var toDate = timeSpan.TotalMilliseconds.ToString("####");
         Debug.Log(fromdate + ' ' + toDate);
@@ -2062,9 +2062,9 @@ public class InfoPanelNormal : MonoBehaviour
         reportBtn.GetComponent<Image>().sprite = normalSprite;
         summaryBtn.GetComponent<Image>().sprite = pressedSprite;
 
-        var UTC_InitialDateTime = new DateTime(1970, 1, 1);
+        var epoch = new DateTime(1970, 1, 1);
         var Today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-        var timeSpan = Today - UTC_InitialDateTime;
+        var timeSpan = Today - epoch;
         var fromdate = timeSpan.TotalMilliseconds.ToString("####");
         var todate = timeSpan.TotalMilliseconds.ToString("####");
         currentOffset = 0;
