@@ -698,7 +698,8 @@ public class InfoPanelNormal : MonoBehaviour
         //details panel
         betDetailsTab.SetActive(true);
         ClearGameHistory(betDetailsConstant);
-        // rowIndex counts rows across all the bet lists, so each list continues below the previous one.
+        // rowIndex counts rows across all the bet lists, so each list continues below the
+        // previous one.
         int rowIndex = 0;
         // The row step is the item prefab height plus 10. The content height set at the end is
         // that step times the number of rows.
@@ -1325,14 +1326,14 @@ public class InfoPanelNormal : MonoBehaviour
         // The first character is the suit (0 H, 1 S, 2 D, 3 C) and the rest is the rank, two
         // digits when the code has three characters. Ranks here are 1-based: 1 is A, 11 is J and
         // 13 is K, so "313" gives "CK". A rank of 0 yields the suit alone.
-        string suit = data.Substring(0, 1);
-        string rank = data.Substring(1, 1);
+        string suitVal = data.Substring(0, 1);
+        string cardVal = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            rank = data.Substring(1, 2);
+            cardVal = data.Substring(1, 2);
         }
 
-        switch (suit)
+        switch (suitVal)
         {
             case "0":
                 r1 = "H";
@@ -1348,7 +1349,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (rank)
+        switch (cardVal)
         {
             case "1":
                 r2 = "A";
@@ -1482,9 +1483,9 @@ public class InfoPanelNormal : MonoBehaviour
             // In these codes the first character is the rank and the second the suit, the reverse
             // of the 52-card codes. Ranks run 0 A, 1 K, 2 Q, 3 J, 4 10, 5 9, so "42" gives the
             // sprite "D10".
-            string suit = data.Substring(1, 1);
-            string rank = data.Substring(0, 1);
-            switch (suit)
+            string suitVal = data.Substring(1, 1);
+            string cardVal = data.Substring(0, 1);
+            switch (suitVal)
             {
                 case "0":
                     r1 = "H";
@@ -1500,7 +1501,7 @@ public class InfoPanelNormal : MonoBehaviour
                     break;
             }
 
-            switch (rank)
+            switch (cardVal)
             {
                 case "0":
                     r2 = "A";
@@ -1612,9 +1613,9 @@ public class InfoPanelNormal : MonoBehaviour
         if (data != string.Empty)
         {
             // Rank first, suit second, as in the overload above; for example, "03" gives "CA".
-            string suit = data.Substring(1, 1);
-            string rank = data.Substring(0, 1);
-            switch (suit)
+            string suitVal = data.Substring(1, 1);
+            string cardVal = data.Substring(0, 1);
+            switch (suitVal)
             {
                 case "0":
                     r1 = "H";
@@ -1630,7 +1631,7 @@ public class InfoPanelNormal : MonoBehaviour
                     break;
             }
 
-            switch (rank)
+            switch (cardVal)
             {
                 case "0":
                     r2 = "A";
@@ -1671,14 +1672,14 @@ public class InfoPanelNormal : MonoBehaviour
         string r2 = string.Empty;
         // Ranks here are 0-based: 0 is A, 9 is 10 and 12 is K. So "310" gives "CJ" and "09" gives
         // "H10". ResultProcess52CTxt reads the same layout as 1-based.
-        string suit = data.Substring(0, 1);
-        string rank = data.Substring(1, 1);
+        string suitVal = data.Substring(0, 1);
+        string cardVal = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            rank = data.Substring(1, 2);
+            cardVal = data.Substring(1, 2);
         }
 
-        switch (suit)
+        switch (suitVal)
         {
             case "0":
                 r1 = "H";
@@ -1694,7 +1695,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (rank)
+        switch (cardVal)
         {
             case "0":
                 r2 = "A";
@@ -1756,25 +1757,25 @@ public class InfoPanelNormal : MonoBehaviour
             // The seat list is compared with every active GroupButtonAB in the scene, so the
             // betting board must be loaded for any label to come back. A button matches when it
             // has the same count of seats and none outside the list.
-            string[] seats = data.Split(',');
+            string[] localData = data.Split(',');
 
-            GroupButtonAB[] buttons = FindObjectsOfType<GroupButtonAB>();
-            foreach (GroupButtonAB button in buttons)
+            GroupButtonAB[] groupButtons = FindObjectsOfType<GroupButtonAB>();
+            foreach (GroupButtonAB item in groupButtons)
             {
                 // Matching does not stop at the first hit, so a later matching button overwrites
                 // an earlier label.
-                if (button.connectButtons.Length == seats.Length)
+                if (item.connectButtons.Length == localData.Length)
                 {
-                    string[] extraSeats = button.connectButtons.Except(seats).ToArray();
-                    if (extraSeats.Length == 0)
+                    string[] except = item.connectButtons.Except(localData).ToArray();
+                    if (except.Length == 0)
                     {
-                        switch (button._groupBetTypes)
+                        switch (item._groupBetTypes)
                         {
                             case GroupButtonAB.GroupBetType.SINGLE:
-                                switch (button.name)
+                                switch (item.name)
                                 {
                                     default:
-                                        lastRes = button.name;
+                                        lastRes = item.name;
                                         break;
                                     case "1":
                                         lastRes = "A";
@@ -1926,14 +1927,14 @@ public class InfoPanelNormal : MonoBehaviour
         string r2 = string.Empty;
         // Same layout and 0-based ranks as ResultProcess52C, so "012" gives "HK". The result is
         // text, not a sprite.
-        string suit = data.Substring(0, 1);
-        string rank = data.Substring(1, 1);
+        string suitVal = data.Substring(0, 1);
+        string cardVal = data.Substring(1, 1);
         if (data.Length == 3)
         {
-            rank = data.Substring(1, 2);
+            cardVal = data.Substring(1, 2);
         }
 
-        switch (suit)
+        switch (suitVal)
         {
             case "0":
                 r1 = "H";
@@ -1949,7 +1950,7 @@ public class InfoPanelNormal : MonoBehaviour
                 break;
         }
 
-        switch (rank)
+        switch (cardVal)
         {
             case "0":
                 r2 = "A";
